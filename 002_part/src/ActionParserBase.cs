@@ -8,25 +8,25 @@ public abstract class ActionParserBase : ICloneable {
     /// <summary>
     /// Player name
     /// </summary>
-    public string Symbol;
+    public string PlayerName;
 
     /// <summary>
     /// type of action
     /// </summary>
-    public ActionKind Rank;
+    public ActionKind Kind;
 
     /// <summary>
     /// Amount of bet
     /// </summary>
-    public float Value;
+    public float Amount;
 
-    public string Label;
+    public string Cards;
 
-    public string Color;
+    public string CurrencySymbol;
 
     public string Text;
 
-    public bool IsFaceUp;
+    public bool IsAllIn;
 
 
 
@@ -41,23 +41,23 @@ public abstract class ActionParserBase : ICloneable {
     /// copying constructor
     /// </summary>
     public ActionParserBase(ActionParserBase a) {
-        this.Symbol = a.Symbol;
-        this.Rank = a.Rank;
-        this.Value = a.Value;
-        this.Label = a.Label;
-        this.Color = a.Color;
+        this.PlayerName = a.PlayerName;
+        this.Kind = a.Kind;
+        this.Amount = a.Amount;
+        this.Cards = a.Cards;
+        this.CurrencySymbol = a.CurrencySymbol;
         this.Text = a.Text;
         
-        this.IsFaceUp = a.IsFaceUp;
+        this.IsAllIn = a.IsAllIn;
     }
 
     /// <summary>
     /// default constructor
     /// </summary>
     public ActionParserBase() {
-        IsFaceUp = false;
-        Rank = ActionKind.Unknown;
-        Value = 0f;
+        IsAllIn = false;
+        Kind = ActionKind.Unknown;
+        Amount = 0f;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -66,16 +66,16 @@ public abstract class ActionParserBase : ICloneable {
             return false;
         }
         Type objtype = obj.GetType();
-        // A string is matched against Symbol, and a boxed int against the numeric Rank. A boxed
+        // A string is matched against PlayerName, and a boxed int against the numeric Kind. A boxed
         // ActionKind is not an int, so it falls through to the last check.
         if (objtype == typeof(string)) {
-            return ((string)obj).Equals(this.Symbol);
+            return ((string)obj).Equals(this.PlayerName);
         } else if (objtype == typeof(int)) {
-            return ((int)obj == (int)this.Rank) ? true : false;
+            return ((int)obj == (int)this.Kind) ? true : false;
         } else if (objtype == typeof(ActionParserBase) || objtype.BaseType == typeof(ActionParserBase)) {
             bool eq1, eq2, eq3;
-            eq1 = ((ActionParserBase)obj).Rank == this.Rank;
-            eq2 = ((ActionParserBase)obj).Symbol == this.Symbol;
+            eq1 = ((ActionParserBase)obj).Kind == this.Kind;
+            eq2 = ((ActionParserBase)obj).PlayerName == this.PlayerName;
             eq3 = eq1 && eq2;
             return eq3 ? true : false;
         }

@@ -109,17 +109,17 @@ public class HandData
 				else
 				{
 					CurrencySymbol = "$";
-					CurrencyCode = CurrencyHelper.GetCode(CurrencySymbol);
+					CurrencyCode = CurrencyHelper.CodeFor(CurrencySymbol);
 				}
 			}
 			else
 			{
-				CurrencyCode = CurrencyHelper.GetCode(CurrencySymbol);
+				CurrencyCode = CurrencyHelper.CodeFor(CurrencySymbol);
 			}
 		}
 		if (string.IsNullOrEmpty(CurrencySymbol))
 		{
-			CurrencySymbol = CurrencyHelper.GetSymbol(CurrencyCode);
+			CurrencySymbol = CurrencyHelper.SymbolFor(CurrencyCode);
 		}
 		if (Seats != null)
 		{
@@ -2094,7 +2094,7 @@ public class HandData
 				}
 				else
 				{
-					hands.Add(action.PlayerName, new OmahaHand(board, action.Cards, HandVariant.Omaha));
+					hands.Add(action.PlayerName, new PocketCombinations(board, action.Cards, HandVariant.Omaha));
 				}
 			}
 		}
@@ -2336,11 +2336,11 @@ public class HandData
 					{
 						// An Omaha hand shows four hole cards and Hold'em shows two. The first
 						// cards of the ranked hand are taken to be the hole cards.
-						summary.Cards = hand.Cards[0].ToShortString() + " " + hand.Cards[1].ToShortString() + " " + hand.Cards[2].ToShortString() + " " + hand.Cards[3].ToShortString();
+						summary.Cards = hand.Cards[0].ToString() + " " + hand.Cards[1].ToString() + " " + hand.Cards[2].ToString() + " " + hand.Cards[3].ToString();
 					}
 					else
 					{
-						summary.Cards = hand.Cards[0].ToShortString() + " " + hand.Cards[1].ToShortString();
+						summary.Cards = hand.Cards[0].ToString() + " " + hand.Cards[1].ToString();
 					}
 				}
 				else

@@ -51,7 +51,7 @@ public abstract class HandHistoryConverter
 /// <summary>
 /// Converter writing hands as text hand histories
 /// </summary>
-public class TextHandHistoryConverter : HandHistoryConverter
+public class GenericExporter : HandHistoryConverter
 {
     /// <summary>
     /// Writes the game header, the seats, the antes and the blinds
@@ -103,7 +103,7 @@ public class TextHandHistoryConverter : HandHistoryConverter
         }
         else
         {
-            szCurrencyCode = CurrencyHelper.GetCAbbrFromCSymbol(szCurrency);
+            szCurrencyCode = CurrencyHelper.CodeFor(szCurrency);
         }
 
         // The limit text is reduced to NL, PL or FL. This changes the copy made in ConvertHand,
@@ -154,11 +154,11 @@ public class TextHandHistoryConverter : HandHistoryConverter
             do
             {
                 seat = (Seat)hand.Seats[iSeat];
-                if (Math.Round((double)seat.blind, 2) != 0 && Math.Round((double)fBigBlind, 2) < Math.Round((double)seat.blind, 2))
+                if (Math.Round((double)seat.PostedAmount, 2) != 0 && Math.Round((double)fBigBlind, 2) < Math.Round((double)seat.PostedAmount, 2))
                 {
-                    fBigBlind = seat.blind;
+                    fBigBlind = seat.PostedAmount;
                 }
-                converted.Add(string.Format("Seat {0:#}: {1} ( {2}{3:#0.##} {4} )", seat.position, seat.name, seat.currencySymbol, seat.stack, seat.currencyCode));
+                converted.Add(string.Format("Seat {0:#}: {1} ( {2}{3:#0.##} {4} )", seat.Number, seat.Name, seat.CurrencySymbol, seat.Chips, seat.CurrencyCode));
                 iSeat = iSeat + 1;
             }
             while (iSeat < hand.Seats.Count);
@@ -175,7 +175,7 @@ public class TextHandHistoryConverter : HandHistoryConverter
                     anteSeat = (Seat)hand.Seats[iAnte];
 
                     // Every seat is shown posting the same hand-wide ante amount.
-                    converted.Add(string.Format("{0} posts ante [{1}{2:#0.##} {3}].", anteSeat.name, anteSeat.currencySymbol, hand.AnteAmount, anteSeat.currencyCode));
+                    converted.Add(string.Format("{0} posts ante [{1}{2:#0.##} {3}].", anteSeat.Name, anteSeat.CurrencySymbol, hand.AnteAmount, anteSeat.CurrencyCode));
                     iAnte = iAnte + 1;
                 }
                 while (iAnte < hand.Seats.Count);
@@ -188,9 +188,9 @@ public class TextHandHistoryConverter : HandHistoryConverter
             do
             {
                 blindSeat = (Seat)hand.Seats[iBlind];
-                if (Math.Round((double)blindSeat.blind, 2) > 0)
+                if (Math.Round((double)blindSeat.PostedAmount, 2) > 0)
                 {
-                    if (Math.Round((double)blindSeat.blind, 2) == Math.Round((double)fBigBlind, 2))
+                    if (Math.Round((double)blindSeat.PostedAmount, 2) == Math.Round((double)fBigBlind, 2))
                     {
                         szBlindType = "big";
                     }
@@ -198,7 +198,7 @@ public class TextHandHistoryConverter : HandHistoryConverter
                     {
                         szBlindType = "small";
                     }
-                    converted.Add(string.Format("{0} posts {1} blind [{2}{3:#0.##} {4}].", blindSeat.name, szBlindType, blindSeat.currencySymbol, blindSeat.blind, blindSeat.currencyCode));
+                    converted.Add(string.Format("{0} posts {1} blind [{2}{3:#0.##} {4}].", blindSeat.Name, szBlindType, blindSeat.CurrencySymbol, blindSeat.PostedAmount, blindSeat.CurrencyCode));
                 }
                 iBlind = iBlind + 1;
             }
@@ -432,7 +432,7 @@ public class TextHandHistoryConverter : HandHistoryConverter
         return null;
     }
 
-    public TextHandHistoryConverter()
+    public GenericExporter()
     {
     }
 }

@@ -30,12 +30,12 @@ public class HandHistoryParser : HandParserBase
 				result.HandId = long.Parse(matchCollection[0].Groups[1].Value);
 				result.GameType = matchCollection[0].Groups[2].Value;
 				result.LimitType = matchCollection[0].Groups[3].Value;
-				result.SmallBlind = Module1.lj(matchCollection[0].Groups[4].Value);
-				result.BigBlind = Module1.lj(matchCollection[0].Groups[5].Value);
+				result.SmallBlind = Module1.ParseAmount(matchCollection[0].Groups[4].Value);
+				result.BigBlind = Module1.ParseAmount(matchCollection[0].Groups[5].Value);
 				if (!string.IsNullOrEmpty(matchCollection[0].Groups[6].Value))
 				{
 					result.HasAnte = true;
-					result.AnteAmount = Module1.lj(matchCollection[0].Groups[6].Value);
+					result.AnteAmount = Module1.ParseAmount(matchCollection[0].Groups[6].Value);
 				}
 				if (matchCollection[0].Groups[7].Value == "eur")
 				{
@@ -74,12 +74,12 @@ public class HandHistoryParser : HandParserBase
 				result.Metadata.Label = matchCollection[0].Groups[3].Value;
 				result.GameType = matchCollection[0].Groups[4].Value;
 				result.LimitType = matchCollection[0].Groups[5].Value;
-				result.SmallBlind = Module1.lj(matchCollection[0].Groups[6].Value);
-				result.BigBlind = Module1.lj(matchCollection[0].Groups[7].Value);
+				result.SmallBlind = Module1.ParseAmount(matchCollection[0].Groups[6].Value);
+				result.BigBlind = Module1.ParseAmount(matchCollection[0].Groups[7].Value);
 				if (!string.IsNullOrEmpty(matchCollection[0].Groups[8].Value))
 				{
 					result.HasAnte = true;
-					float ante = Module1.lj(matchCollection[0].Groups[8].Value);
+					float ante = Module1.ParseAmount(matchCollection[0].Groups[8].Value);
 					result.AnteAmount = ante;
 					// Blinds are truncated to whole chips before the lookup, so 25.9 is looked up
 					// as 25.
@@ -125,7 +125,7 @@ public class HandHistoryParser : HandParserBase
 					}
 					int seat = int.Parse(matchCollection[0].Groups[1].Value);
 					string name = matchCollection[0].Groups[2].Value;
-					float stack = Module1.lj(matchCollection[0].Groups[3].Value);
+					float stack = Module1.ParseAmount(matchCollection[0].Groups[3].Value);
 					string currencyCode = result.CurrencyCode;
 					string currency = result.CurrencySymbol;
 					// Every seat starts with zero posted; blind posts below fill it in.
@@ -144,25 +144,25 @@ public class HandHistoryParser : HandParserBase
 					TonyBetAction action = new TonyBetAction(lines[lineNumber]);
 					// Lines already marked as hole-card or section markers are skipped here;
 					// sections re-marked below are still added to their list.
-					if (action == null || action.dq == ActionKind.HOLDERCARDS)
+					if (action == null || action.Kind == ActionKind.HOLDERCARDS)
 					{
 						continue;
 					}
-					switch (action.dq)
+					switch (action.Kind)
 					{
 					case ActionKind.PostSmallBlind:
 					case ActionKind.PostBigBlind:
 					{
-						// IndexOf relies on the Seat equality matching whatever eval_ᜀ holds; a
+						// IndexOf relies on the Seat equality matching whatever PlayerName holds; a
 						// miss just leaves the seat's post unset.
-						int seatIndex = result.Seats.IndexOf(action.eval_ᜀ);
+						int seatIndex = result.Seats.IndexOf(action.PlayerName);
 						if (seatIndex > -1)
 						{
-							((Seat)result.Seats[seatIndex]).ᜀ = action.dr;
+							((Seat)result.Seats[seatIndex]).PostedAmount = action.Amount;
 						}
-						if (action.dq == ActionKind.PostSmallBlind)
+						if (action.Kind == ActionKind.PostSmallBlind)
 						{
-							float posted = action.dr;
+							float posted = action.Amount;
 							float smallBlind = result.SmallBlind;
 							// Posts are compared with a 0.001 tolerance because amounts are
 							// floats; any other amount flags the hand as in error.
@@ -171,9 +171,9 @@ public class HandHistoryParser : HandParserBase
 								result.HasError = true;
 							}
 						}
-						if (action.dq == ActionKind.PostBigBlind)
+						if (action.Kind == ActionKind.PostBigBlind)
 						{
-							float posted = action.dr;
+							float posted = action.Amount;
 							float bigBlind = result.BigBlind;
 							if (posted < bigBlind - 0.001 || posted > bigBlind + 0.001)
 							{
@@ -183,11 +183,11 @@ public class HandHistoryParser : HandParserBase
 						break;
 					}
 					case ActionKind.Section:
-						if (action.eval_ᜃ.Contains("HOLE CARDS"))
+						if (action.Text.Contains("HOLE CARDS"))
 						{
-							action.dq = ActionKind.HOLDERCARDS;
+							action.Kind = ActionKind.HOLDERCARDS;
 						}
-						if (action.eval_ᜃ.Contains("FLOP"))
+						if (action.Text.Contains("FLOP"))
 						{
 							// A second FLOP, TURN or RIVER header (for example a run-twice board)
 							// sets HasRefunds and replaces the earlier street list.
@@ -199,7 +199,7 @@ public class HandHistoryParser : HandParserBase
 							result.FlopActions = arrayList;
 							currentList = arrayList;
 						}
-						if (action.eval_ᜃ.Contains("TURN"))
+						if (action.Text.Contains("TURN"))
 						{
 							if (result.TurnActions != null)
 							{
@@ -209,7 +209,7 @@ public class HandHistoryParser : HandParserBase
 							result.TurnActions = arrayList;
 							currentList = arrayList;
 						}
-						if (action.eval_ᜃ.Contains("RIVER"))
+						if (action.Text.Contains("RIVER"))
 						{
 							if (result.RiverActions != null)
 							{
@@ -219,30 +219,30 @@ public class HandHistoryParser : HandParserBase
 							result.RiverActions = arrayList;
 							currentList = arrayList;
 						}
-						if (action.eval_ᜃ.Contains("SHOW DOWN"))
+						if (action.Text.Contains("SHOW DOWN"))
 						{
 							arrayList = new ArrayList();
 							result.ShowdownActions = arrayList;
 							currentList = arrayList;
-							action.dq = ActionKind.HOLDERCARDS;
+							action.Kind = ActionKind.HOLDERCARDS;
 						}
-						if (action.eval_ᜃ.Contains("SUMMARY"))
+						if (action.Text.Contains("SUMMARY"))
 						{
 							arrayList = new ArrayList();
 							result.SummaryActions = arrayList;
 							currentList = arrayList;
-							action.dq = ActionKind.HOLDERCARDS;
+							action.Kind = ActionKind.HOLDERCARDS;
 						}
-						if (action.eval_ᜃ.Contains("HAND CANCELLED"))
+						if (action.Text.Contains("HAND CANCELLED"))
 						{
 							result.HasError = true;
 						}
 						break;
 					case ActionKind.TotalPot:
-						result.ReportedTotal = action.dr;
+						result.ReportedTotal = action.Amount;
 						break;
 					}
-					action.eval_ᜁ = result.CurrencySymbol;
+					action.CurrencySymbol = result.CurrencySymbol;
 					currentList.Add(action);
 				}
 				// Cancellation is polled once per parsed hand; ParseFile stops after the hand that

@@ -16,6 +16,16 @@ internal class HoldemHand : HandRank
     public List<HoldemHand.HoleCards> AllCardsSorted;
     public HoldemHand.CombinationKind BestKind;
     public HoldemHand.CombinationKind HoleKind;
+    public bool IsComplete;
+
+    /// <summary>
+    /// The player's own cards. Callers pass the board first and the player's cards second, so
+    /// these are the second list.
+    /// </summary>
+    public List<HoldemHand.HoleCards> Cards
+    {
+        get { return this.BoardCards; }
+    }
 
     public HoldemHand(List<HoldemHand.HoleCards> holeCards, List<HoldemHand.HoleCards> boardCards)
     {
@@ -1313,6 +1323,10 @@ internal class HoldemHand : HandRank
         private static string[] SuitNames;
         private static readonly Random Randomizer;
     }
+    public class CombinationList : List<HoldemHand>
+    {
+    }
+
     public class HandException : Exception
     {
         public HandException(string message) : base(message)

@@ -16,7 +16,7 @@ internal class NetworkActionParser : ActionParserBase
     public NetworkActionParser(string m)
     {
         this.Kind = ActionKind.None;
-        this.Comment = "";
+        this.Text = "";
         if (!string.IsNullOrEmpty(m))
         {
             this.IsAllIn = false;
@@ -65,9 +65,9 @@ internal class NetworkActionParser : ActionParserBase
                         case ActionKind.Raise:
                             this.PlayerName = matchs[0].Groups[1].Value;
                             // Amount is in group 3 and the text between player and amount in group
-                            // 2 becomes Detail.
+                            // 2 becomes Text.
                             this.Amount = Module1.ParseAmount(matchs[0].Groups[3].Value);
-                            this.Detail = matchs[0].Groups[2].Value;
+                            this.Text = matchs[0].Groups[2].Value;
                             if (matchs[0].Groups[4].Value.Contains("all in"))
                             {
                                 this.IsAllIn = true;
@@ -95,13 +95,13 @@ internal class NetworkActionParser : ActionParserBase
                             // An empty trim array means trailing whitespace is removed before the
                             // street name is checked.
                             string str = matchs[0].Groups[1].Value.TrimEnd(chArray);
-                            this.Detail = str;
+                            this.Text = str;
                             if (str.Contains("FLOP"))
                             {
                                 // Flop cards become one bracketed group, e.g. "[Ah Kd Th]".
                                 this.Cards = string.Format("[{0}]", matchs[0].Groups[2].Value.Replace("10", "T"));
                             }
-                            if (this.Detail.Contains("TURN") || this.Detail.Contains("RIVER"))
+                            if (this.Text.Contains("TURN") || this.Text.Contains("RIVER"))
                             {
                                 // Turn and river give board then new card, e.g. "[Ah Kd Th] [2c]".
                                 this.Cards = string.Format("[{0}] [{1}]", matchs[0].Groups[2].Value.Replace("10", "T"), matchs[0].Groups[3].Value.Replace("10", "T"));
@@ -115,7 +115,7 @@ internal class NetworkActionParser : ActionParserBase
 
                         case ActionKind.SummaryRake:
                             this.Amount = Module1.ParseAmount(matchs[0].Groups[2].Value);
-                            this.Detail = matchs[0].Groups[1].Value;
+                            this.Text = matchs[0].Groups[1].Value;
                             break;
 
                         case ActionKind.SummaryWin:
@@ -157,7 +157,7 @@ internal class NetworkActionParser : ActionParserBase
     {
     }
 
-    public override string GetActionText()
+    public override string Describe()
     {
         return "";
     }

@@ -156,9 +156,9 @@ internal class PartyPokerAction : ActionParserBase
                     result = string.Format(format, new object[]
                     {
                         PlayerName,
-                        Currency,
+                        CurrencySymbol,
                         Amount,
-                        CurrencyHelper.GetCode(Currency)
+                        CurrencyHelper.CodeFor(CurrencySymbol)
                     });
                 }
                 else
@@ -166,9 +166,9 @@ internal class PartyPokerAction : ActionParserBase
                     result = string.Format("{0} is all-in [{1}{2:#0.00} {3}]", new object[]
                     {
                         PlayerName,
-                        Currency,
+                        CurrencySymbol,
                         Amount,
-                        CurrencyHelper.GetCode(Currency)
+                        CurrencyHelper.CodeFor(CurrencySymbol)
                     });
                 }
                 break;
@@ -185,9 +185,9 @@ internal class PartyPokerAction : ActionParserBase
                 result = string.Format("{0} is all-in [{1}{2:#0.00} {3}]", new object[]
                 {
                     PlayerName,
-                    Currency,
+                    CurrencySymbol,
                     Amount,
-                    CurrencyHelper.GetCode(Currency)
+                    CurrencyHelper.CodeFor(CurrencySymbol)
                 });
                 break;
 
@@ -242,34 +242,34 @@ internal class PartyPokerAction : ActionParserBase
                 result = string.Format(format, new object[]
                 {
                     PlayerName,
-                    Currency,
+                    CurrencySymbol,
                     Amount,
-                    CurrencyHelper.GetCode(Currency)
+                    CurrencyHelper.CodeFor(CurrencySymbol)
                 });
                 break;
 
-            // Description is appended straight after the closing bracket, so it should carry its
+            // Text is appended straight after the closing bracket, so it should carry its
             // own leading space.
             case ActionKind.ShowdownShow:
                 result = string.Format(format, new object[]
                 {
                     PlayerName,
                     Cards,
-                    Description
+                    Text
                 });
                 break;
 
-            // Description fills the "with {4}" part of the line. The side-pot text always names
+            // Text fills the "with {4}" part of the line. The side-pot text always names
             // side pot 1.
             case ActionKind.SummaryWin:
             case ActionKind.SummarySideWin:
                 result = string.Format(format, new object[]
                 {
                     PlayerName,
-                    Currency,
+                    CurrencySymbol,
                     Amount,
-                    CurrencyHelper.GetCode(Currency),
-                    Description
+                    CurrencyHelper.CodeFor(CurrencySymbol),
+                    Text
                 });
                 break;
         }

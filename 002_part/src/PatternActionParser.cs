@@ -22,7 +22,7 @@ internal class PatternActionParser : ActionParserBase
     public PatternActionParser(string m)
     {
         this.Kind = ActionKind.None;
-        this.Comment = "";
+        this.Text = "";
         if (!string.IsNullOrEmpty(m))
         {
             this.IsAllIn = false;
@@ -73,9 +73,9 @@ internal class PatternActionParser : ActionParserBase
                         case ActionKind.Raise:
                             this.PlayerName = matchs[0].Groups[1].Value;
                             // Group 2 holds the text between the player and the amount and is kept
-                            // as Detail. The amount is in group 3 here, unlike Call and Bet.
+                            // as Text. The amount is in group 3 here, unlike Call and Bet.
                             this.Amount = Module1.ParseAmount(matchs[0].Groups[3].Value);
-                            this.Detail = matchs[0].Groups[2].Value;
+                            this.Text = matchs[0].Groups[2].Value;
                             if (matchs[0].Groups[4].Value.Contains("all in"))
                             {
                                 this.IsAllIn = true;
@@ -103,14 +103,14 @@ internal class PatternActionParser : ActionParserBase
                             // TrimEnd with an empty array trims trailing whitespace, so the street
                             // name is compared without padding.
                             string str = matchs[0].Groups[1].Value.TrimEnd(chArray);
-                            this.Detail = str;
+                            this.Text = str;
                             if (str.Contains("FLOP"))
                             {
                                 // On the flop only the new board cards exist and are written as
                                 // one bracketed group, e.g. "[Ah Kd Th]".
                                 this.Cards = string.Format("[{0}]", matchs[0].Groups[2].Value.Replace("10", "T"));
                             }
-                            if (this.Detail.Contains("TURN") || this.Detail.Contains("RIVER"))
+                            if (this.Text.Contains("TURN") || this.Text.Contains("RIVER"))
                             {
                                 // Turn and river are written as the earlier board plus the new
                                 // card, e.g. "[Ah Kd Th] [2c]".
@@ -125,7 +125,7 @@ internal class PatternActionParser : ActionParserBase
 
                         case ActionKind.SummaryRake:
                             this.Amount = Module1.ParseAmount(matchs[0].Groups[2].Value);
-                            this.Detail = matchs[0].Groups[1].Value;
+                            this.Text = matchs[0].Groups[1].Value;
                             break;
 
                         case ActionKind.SummaryWin:
@@ -171,7 +171,7 @@ internal class PatternActionParser : ActionParserBase
     {
     }
 
-    public override string GetActionText()
+    public override string Describe()
     {
         // This parser builds no text of its own for an action.
         return "";

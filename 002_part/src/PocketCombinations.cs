@@ -1,26 +1,45 @@
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 
-using Card = CardCombination.Card;
+using Card = HoldemHand.HoleCards;
 
 /// <summary>
 /// Represents one of possible card combinations in PocketCombinations type
 /// </summary>
-class PocketCombinations : CardCombination, ICardCombination {
+class PocketCombinations : HoldemHand, HandRank {
     /// <summary>
     /// all possible combinations of five cards what can be formed from player hole and board public cards (centerCards)
     /// </summary>
-    private CardCombination.CombinationList combinationSet;
+    private HoldemHand.CombinationList combinationSet;
 
     /// <summary>
     /// The full list of all possible five card combinations from the given hole and public cards
     /// </summary>
-    private List<CardCombination> combinations;
+    private List<HoldemHand> combinations;
 
     /// <summary>
     /// The player best five card combination (which gives the highest strength) - the result of the function call to FindBestCombination()
     /// </summary>
-    public CardCombination BestCombination;
+    public HoldemHand BestCombination;
+
+    /// <summary>
+    /// ranks an Omaha hand: the board cards and the player's cards are read as space-separated
+    /// cards, every combination of three board cards and two of the player's cards is built, and
+    /// the best of them is kept in BestCombination
+    /// </summary>
+    public PocketCombinations(string boardCardsText, string holeCardsText, global::HandVariant variant) {
+        HoleCards2 = new List<Card>();
+        BoardCards = new List<Card>();
+        foreach (Match card in Regex.Matches(boardCardsText, "\\w+")) {
+            HoleCards2.Add(ParseCard(card.Value));
+        }
+        foreach (Match card in Regex.Matches(holeCardsText, "\\w+")) {
+            BoardCards.Add(ParseCard(card.Value));
+        }
+        BuildCombinations();
+        FindBestCombination();
+    }
 
     /// <summary>
     /// fills the list of all possible five card combinations
@@ -28,21 +47,21 @@ class PocketCombinations : CardCombination, ICardCombination {
     private void BuildCombinations() {
         // Every combination takes exactly three board cards and two hole cards. With five board
         // cards and two hole cards, that gives 10 triples times 1 pair, so 10 combinations.
-        int centerCount = CenterCards.Count;
+        int centerCount = HoleCards2.Count;
         int k;
         int i;
         int j;
         Card[] triple;
         Card[] pair;
-        CardCombination combination;
+        HoldemHand combination;
         List<Card[]> pairs;
         List<Card[]> triples;
 
         // The list is reused across builds, so old combinations are cleared instead of appended
         // to.
-        List<CardCombination> existing = combinations;
+        List<HoldemHand> existing = combinations;
         if (existing == null) {
-            combinations = new List<CardCombination>();
+            combinations = new List<HoldemHand>();
         } else {
             existing.Clear();
         }
@@ -55,30 +74,30 @@ class PocketCombinations : CardCombination, ICardCombination {
             for (j = i + 1; j < centerCount; ++j) {
                 for (k = j + 1; k < centerCount; ++k) {
                     triple = new Card[3];
-                    triple[0] = CenterCards[i];
-                    triple[1] = CenterCards[j];
-                    triple[2] = CenterCards[k];
+                    triple[0] = HoleCards2[i];
+                    triple[1] = HoleCards2[j];
+                    triple[2] = HoleCards2[k];
                     triples.Add(triple);
                 }
             }
         }
 
-        int holeCount = HoleCards.Count;
+        int holeCount = Cards.Count;
 
         pairs = new List<Card[]>();
 
         for (i = 0; i < holeCount; ++i) {
             for (j = i + 1; j < holeCount; ++j) {
                 pair = new Card[2];
-                pair[0] = HoleCards[i];
-                pair[1] = HoleCards[j];
+                pair[0] = Cards[i];
+                pair[1] = Cards[j];
                 pairs.Add(pair);
             }
         }
 
         foreach (Card[] tripleCards in triples) {
             foreach (Card[] pairCards in pairs) {
-                combination = new CardCombination(new List<Card>(tripleCards), new List<Card>(pairCards));
+                combination = new HoldemHand(new List<Card>(tripleCards), new List<Card>(pairCards));
                 combination.IsComplete = true;
                 combinations.Add(combination);
             }
@@ -108,10 +127,10 @@ class PocketCombinations : CardCombination, ICardCombination {
                     // Any comparison failure is rethrown as CombinationException, carrying only
                     // the inner message.
                     try {
-                        cmp_result = combinations[i].Compare(combinations[j]);
+                        cmp_result = combinations[i].CompareCombinations(combinations[j]);
                     }
                     catch (Exception ex) {
-                        throw new CardCombination.CombinationException(string.Format("Error comparing combination with error message {0}", ex.Message));
+                        throw new HoldemHand.HandException(string.Format("Error comparing combination with error message {0}", ex.Message));
                     }
                     // Equal hands credit neither side.
                     if (cmp_result > 0) {
@@ -146,28 +165,28 @@ class PocketCombinations : CardCombination, ICardCombination {
     /// <summary>
     /// comparison with other PocketCombinations object
     /// </summary>
-    public override int CompareWith(ICardCombination csc) {
+    public override int CompareTo(HandRank csc) {
         // Only the exact same runtime type is accepted, so derived types are rejected.
         if (csc.GetType() == this.GetType()) {
-            return Compare((PocketCombinations)csc);
+            return CompareCombinations((PocketCombinations)csc);
         }
-        throw new CardCombination.CombinationException(string.Format("Cannot compare two card combinations because of combination type mismatch, type1: {0}, type2: {1}",
+        throw new HoldemHand.HandException(string.Format("Cannot compare two card combinations because of combination type mismatch, type1: {0}, type2: {1}",
             GetType(), csc.GetType()));
     }
 
     /// <summary>
     /// compares two PocketCombinations objects by their best 5 card combinations
     /// </summary>
-    public int Compare(PocketCombinations csc) {
+    public int CompareCombinations(PocketCombinations csc) {
         // Both sides need a BestCombination, or this throws.
-        CardCombination poc1, poc2;
+        HoldemHand poc1, poc2;
         poc1 = this.BestCombination;
         if (poc1 != null) {
             poc2 = csc.BestCombination;
             if (poc2 != null) {
-                return poc1.Compare(poc2);
+                return poc1.CompareCombinations(poc2);
             }
         }
-        throw new CardCombination.CombinationException("One of the resulting combos is null");
+        throw new HoldemHand.HandException("One of the resulting combos is null");
     }
 }

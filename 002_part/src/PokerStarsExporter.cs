@@ -121,7 +121,7 @@ public class PokerStarsExporter : HandHistoryConverter
                 {
                     // Produces text like "€10+€1 EUR": the stake, then Balance, each prefixed with
                     // the currency symbol, then the code returned by CurrencyHelper.
-                    buyIn = string.Format("{2}{0}+{2}{1} {3}", tournament.Stake, hand.Metadata.Balance, currency, CurrencyHelper.GetCurrencyCode(currency));
+                    buyIn = string.Format("{2}{0}+{2}{1} {3}", tournament.Stake, hand.Metadata.Balance, currency, CurrencyHelper.CodeFor(currency));
                 }
                 var tableNumber = hand.Metadata.Position;
                 if (tableNumber > 0)
@@ -155,9 +155,9 @@ public class PokerStarsExporter : HandHistoryConverter
             foreach (Seat loopTo in hand.Seats)
             {
                 seat = loopTo;
-                seatArgs = new object[] { seat.Number, seat.PlayerName, seat.CurrencySymbol, seat.Chips };
+                seatArgs = new object[] { seat.Number, seat.Name, seat.CurrencySymbol, seat.Chips };
                 outstr.Add(string.Format("Seat {0}: {1} ({2}{3:#0.##} in chips) ", seatArgs));
-                posted = seat.Posted;
+                posted = seat.PostedAmount;
                 if (bigBlindAmount < posted)
                     bigBlindAmount = posted;
             }
@@ -199,7 +199,7 @@ public class PokerStarsExporter : HandHistoryConverter
                         if (seatIndex > -1)
                         {
                             seat = (Seat)hand.Seats[seatIndex];
-                            outstr.Add(string.Format("{0}: posts the ante {1}{2:#0.##}", seat.PlayerName, symbol, hand.AnteAmount));
+                            outstr.Add(string.Format("{0}: posts the ante {1}{2:#0.##}", seat.Name, symbol, hand.AnteAmount));
                         }
                     }
                 }
@@ -249,16 +249,16 @@ public class PokerStarsExporter : HandHistoryConverter
                 foreach (Seat loopTo10 in hand.Seats)
                 {
                     seat = loopTo10;
-                    if (Math.Abs(Math.Round(seat.Posted, 2)) > 0.0099)
+                    if (Math.Abs(Math.Round(seat.PostedAmount, 2)) > 0.0099)
                     {
-                        if (Math.Abs(Math.Round(bigBlindAmount - (double)seat.Posted, 2)) < 0.009)
+                        if (Math.Abs(Math.Round(bigBlindAmount - (double)seat.PostedAmount, 2)) < 0.009)
                         {
-                            objParam = new object[] { seat.PlayerName, symbol, seat.Posted };
+                            objParam = new object[] { seat.Name, symbol, seat.PostedAmount };
                             outstr.Add(string.Format("{0}: posts big blind {1}{2:#0.##}", objParam));
                         }
                         else
                         {
-                            objParam = new object[] { seat.PlayerName, symbol, seat.Posted };
+                            objParam = new object[] { seat.Name, symbol, seat.PostedAmount };
                             outstr.Add(string.Format("{0}: posts small blind {1}{2:#0.##}", objParam));
                         }
                     }
@@ -272,7 +272,7 @@ public class PokerStarsExporter : HandHistoryConverter
                 foreach (ActionParserBase g in loopTo11)
                 {
                     // Actions whose text is null or empty produce no output line.
-                    var line = new ActionItem(g).ToText();
+                    var line = new ActionItem(g).Describe();
                     if (!string.IsNullOrEmpty(line))
                         outstr.Add(line);
                 }
@@ -283,7 +283,7 @@ public class PokerStarsExporter : HandHistoryConverter
             {
                 foreach (ActionParserBase g in loopTo12)
                 {
-                    var line = new ActionItem(g).ToText();
+                    var line = new ActionItem(g).Describe();
                     if (!string.IsNullOrEmpty(line))
                         outstr.Add(line);
                 }
@@ -294,7 +294,7 @@ public class PokerStarsExporter : HandHistoryConverter
             {
                 foreach (ActionParserBase g in loopTo13)
                 {
-                    var line = new ActionItem(g).ToText();
+                    var line = new ActionItem(g).Describe();
                     if (!string.IsNullOrEmpty(line))
                         outstr.Add(line);
                 }
@@ -305,7 +305,7 @@ public class PokerStarsExporter : HandHistoryConverter
             {
                 foreach (ActionParserBase g in loopTo14)
                 {
-                    var line = new ActionItem(g).ToText();
+                    var line = new ActionItem(g).Describe();
                     if (!string.IsNullOrEmpty(line))
                         outstr.Add(line);
                 }
@@ -317,7 +317,7 @@ public class PokerStarsExporter : HandHistoryConverter
                 outstr.Add("*** SHOW DOWN ***");
                 foreach (ActionParserBase showdownAction in hand.ShowdownActions)
                 {
-                    var line = new ActionItem(showdownAction).ToText();
+                    var line = new ActionItem(showdownAction).Describe();
                     if (!string.IsNullOrEmpty(line))
                         outstr.Add(line);
                 }
@@ -328,7 +328,7 @@ public class PokerStarsExporter : HandHistoryConverter
                 foreach (ActionParserBase summaryAction in hand.SummaryActions)
                 {
                     var item = new ActionItem(summaryAction);
-                    var line = item.ToText();
+                    var line = item.Describe();
                     if (!string.IsNullOrEmpty(line))
                     {
                         outstr.Add(line);
@@ -341,7 +341,7 @@ public class PokerStarsExporter : HandHistoryConverter
                             var cardPattern = new Regex("\\w\\w");
                             if (hand.RiverActions != null)
                             {
-                                int boardIndex = hand.RiverActions.IndexOf(ActionKind.Board);
+                                int boardIndex = hand.RiverActions.IndexOf((int)ActionKind.Board);
                                 if (boardIndex <= -1)
                                 {
                                     // An action list for the river with no board entry leaves
@@ -371,7 +371,7 @@ public class PokerStarsExporter : HandHistoryConverter
                                 int boardIndex;
                                 if (hand.TurnActions != null)
                                 {
-                                    boardIndex = hand.TurnActions.IndexOf(ActionKind.Board);
+                                    boardIndex = hand.TurnActions.IndexOf((int)ActionKind.Board);
                                     if (boardIndex <= -1)
                                     {
                                         board = "[]";
@@ -393,7 +393,7 @@ public class PokerStarsExporter : HandHistoryConverter
                                 }
                                 else if (hand.FlopActions != null)
                                 {
-                                    boardIndex = hand.FlopActions.IndexOf(ActionKind.Board);
+                                    boardIndex = hand.FlopActions.IndexOf((int)ActionKind.Board);
                                     if (boardIndex <= -1)
                                     {
                                         board = "[]";

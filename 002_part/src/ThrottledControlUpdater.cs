@@ -24,6 +24,7 @@ public class ThrottledControlUpdater
     public delegate void TextCallback(string p0);
     public TextCallback TextHandler;
     public delegate void ValueCallback(int p0);
+    public delegate void RangeCallback(long p0, long p1);
     public ThrottledControlUpdater.ValueCallback ValueHandler;
     public RangeCallback RangeHandler;
 

@@ -1,5 +1,4 @@
 using System.Text.RegularExpressions;
-using Module1 = HoldemManagerTools.Converter.PokerPattern.Module1;
 
 /// <summary>
 /// Pattern collecting
@@ -73,14 +72,14 @@ internal class TonyBetAction : ActionParserBase
     }
 
     /// <summary>
-    /// Parses one history line. A line that no pattern matches leaves Kind as None and Currency as
+    /// Parses one history line. A line that no pattern matches leaves Kind as None and CurrencySymbol as
     /// the euro sign.
     /// </summary>
     public TonyBetAction(string line)
     {
         Kind = ActionKind.None;
         // Every line from this room is tagged with the euro sign, whatever the line text contains.
-        Currency = "€";
+        CurrencySymbol = "€";
 
         // A null or empty line is never matched, so Kind stays None.
         if (!string.IsNullOrEmpty(line))
@@ -107,7 +106,7 @@ internal class TonyBetAction : ActionParserBase
                                 // Groups: 1 is the player, 2 is the amount text, and a non-empty
                                 // group 3 marks an all-in.
                                 PlayerName = matches[0].Groups[1].Value;
-                                Amount = Module1.lj(matches[0].Groups[2].Value);
+                                Amount = Module1.ParseAmount(matches[0].Groups[2].Value);
                                 // An empty group 3 leaves IsAllIn unchanged rather than clearing
                                 // it.
                                 if (!string.IsNullOrEmpty(matches[0].Groups[3].Value))
@@ -133,7 +132,7 @@ internal class TonyBetAction : ActionParserBase
                                 // Blind and ante lines: group 1 is the player, group 2 is the
                                 // posted amount.
                                 PlayerName = matches[0].Groups[1].Value;
-                                Amount = Module1.lj(matches[0].Groups[2].Value);
+                                Amount = Module1.ParseAmount(matches[0].Groups[2].Value);
                                 break;
                             }
                         case ActionKind.Raise:
@@ -144,12 +143,12 @@ internal class TonyBetAction : ActionParserBase
                                 // non-empty group 4 marks an all-in either way.
                                 if (!string.IsNullOrEmpty(matches[0].Groups[3].Value))
                                 {
-                                    Description = matches[0].Groups[2].Value;
-                                    Amount = Module1.lj(matches[0].Groups[3].Value);
+                                    Text = matches[0].Groups[2].Value;
+                                    Amount = Module1.ParseAmount(matches[0].Groups[3].Value);
                                 }
                                 else
                                 {
-                                    Amount = Module1.lj(matches[0].Groups[2].Value);
+                                    Amount = Module1.ParseAmount(matches[0].Groups[2].Value);
                                 }
                                 if (!string.IsNullOrEmpty(matches[0].Groups[4].Value))
                                 {
@@ -161,7 +160,7 @@ internal class TonyBetAction : ActionParserBase
                             {
                                 // On this line the amount is captured before the player, so the
                                 // group order is reversed.
-                                Amount = Module1.lj(matches[0].Groups[1].Value);
+                                Amount = Module1.ParseAmount(matches[0].Groups[1].Value);
                                 PlayerName = matches[0].Groups[2].Value;
                                 break;
                             }
@@ -170,7 +169,7 @@ internal class TonyBetAction : ActionParserBase
                                 // Group 1 names the street. Cards stays unset unless group 2 is
                                 // non-empty, and group 3 is appended after a single space only
                                 // when group 2 was present.
-                                Description = matches[0].Groups[1].Value;
+                                Text = matches[0].Groups[1].Value;
                                 if (!string.IsNullOrEmpty(matches[0].Groups[2].Value))
                                 {
                                     Cards = matches[0].Groups[2].Value;
@@ -184,12 +183,12 @@ internal class TonyBetAction : ActionParserBase
                         case ActionKind.ShowdownCollect:
                             {
                                 PlayerName = matches[0].Groups[1].Value;
-                                Amount = Module1.lj(matches[0].Groups[2].Value);
-                                // The optional group 3 replaces Description only when it is
+                                Amount = Module1.ParseAmount(matches[0].Groups[2].Value);
+                                // The optional group 3 replaces Text only when it is
                                 // non-empty.
                                 if (!string.IsNullOrEmpty(matches[0].Groups[3].Value))
                                 {
-                                    Description = matches[0].Groups[3].Value;
+                                    Text = matches[0].Groups[3].Value;
                                 }
                                 break;
                             }
@@ -197,13 +196,13 @@ internal class TonyBetAction : ActionParserBase
                             {
                                 PlayerName = matches[0].Groups[1].Value;
                                 Cards = matches[0].Groups[2].Value;
-                                Description = matches[0].Groups[3].Value;
+                                Text = matches[0].Groups[3].Value;
                                 break;
                             }
                         case ActionKind.SummaryRake:
                             {
-                                Description = matches[0].Groups[1].Value;
-                                Amount = Module1.lj(matches[0].Groups[2].Value);
+                                Text = matches[0].Groups[1].Value;
+                                Amount = Module1.ParseAmount(matches[0].Groups[2].Value);
                                 break;
                             }
                         case ActionKind.SummaryWin:
@@ -213,10 +212,10 @@ internal class TonyBetAction : ActionParserBase
                                 // description; group 2 is not read.
                                 if (!string.IsNullOrEmpty(matches[0].Groups[5].Value))
                                 {
-                                    Description = matches[0].Groups[5].Value;
+                                    Text = matches[0].Groups[5].Value;
                                 }
                                 Cards = matches[0].Groups[3].Value;
-                                Amount = Module1.lj(matches[0].Groups[4].Value);
+                                Amount = Module1.ParseAmount(matches[0].Groups[4].Value);
                                 break;
                             }
                         case ActionKind.SummaryLose:
@@ -231,7 +230,7 @@ internal class TonyBetAction : ActionParserBase
                             {
                                 PlayerName = matches[0].Groups[1].Value;
                                 // The amount is taken from group 3, not group 2.
-                                Amount = Module1.lj(matches[0].Groups[3].Value);
+                                Amount = Module1.ParseAmount(matches[0].Groups[3].Value);
                                 break;
                             }
                         case ActionKind.BoardCards:

@@ -1,0 +1,62 @@
+/// <summary>
+/// Kind of a parsed or converted action. Where two names denote one kind, the second is declared
+/// equal to the first. HandData looks some kinds up by their numbers (Dealt 0, Raise 9,
+/// UncalledBetReturned 13, Collected 17, TotalPot 21), and tests the summary seat kinds as the
+/// range SummaryShowedAndWon to SummaryCollected, so neither may move.
+/// </summary>
+public enum ActionKind
+{
+    Dealt = 0,
+    Call = 1,
+    Check = 2,
+    Fold = 3,
+    Bet = 4,
+    SmallBlind = 5,
+    BigBlind = 6,
+    PostSmallAndBig = 7,
+    AllIn = 8,
+    Raise = 9,
+    Ante = 10,
+    DeadBlind = 11,
+    /// <summary>The street header line with its board, e.g. "*** FLOP *** [..]"</summary>
+    StreetCards = 12,
+    UncalledBetReturned = 13,
+    Shows = 14,
+    Mucks = 15,
+    MuckHand = 16,
+    Collected = 17,
+    SummaryBoard = 18,
+    HOLDERCARDS = 19,
+    None = 20,
+    TotalPot = 21,
+    SummaryShowedAndWon = 22,
+    SummaryShowedAndLost = 23,
+    SummaryFolded = 24,
+    SummaryMucked = 25,
+    SummaryRefunded = 26,
+    SummaryCollected = 27,
+    SummarySideWin = 28,
+
+    DealCards = Dealt,
+    PostSmallBlind = SmallBlind,
+    PostBigBlind = BigBlind,
+    SmallAndBigBlind = PostSmallAndBig,
+    PostAnte = Ante,
+    PostDeadBlind = DeadBlind,
+    Board = StreetCards,
+    RoundCards = StreetCards,
+    DealBoard = StreetCards,
+    Section = StreetCards,
+    UncalledBetReturn = UncalledBetReturned,
+    ShowdownShow = Shows,
+    ShowdownMuck = Mucks,
+    ShowdownCollect = Collected,
+    BoardCards = SummaryBoard,
+    Unknown = None,
+    SummaryRake = TotalPot,
+    SummaryWin = SummaryShowedAndWon,
+    SummaryLose = SummaryShowedAndLost,
+    SummaryFold = SummaryFolded,
+    SummaryMuck = SummaryMucked,
+    SummaryCollect = SummaryCollected
+}

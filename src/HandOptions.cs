@@ -1,0 +1,6 @@
+/// <summary>
+/// Options attached to a hand.
+/// </summary>
+public class HandOptions
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Game variant of the hand being ranked.
+/// </summary>
+public enum HandVariant
+{
+    Omaha
+}
