@@ -1,0 +1,11 @@
+using System.IO;
+using Xunit;
+
+public class ProgramTests
+{
+    [Fact]
+    public void Placeholder()
+    {
+        Assert.True(File.Exists("data/TonyBet.txt"));
+    }
+}
