@@ -12,7 +12,7 @@ using System.Windows.Forms;
 internal static class Program
 {
     [STAThread]
-    private static int Main(string[] args)
+    internal static int Main(string[] args)
     {
         if (args.Length < 1 || args.Length > 3)
         {
