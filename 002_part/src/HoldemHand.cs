@@ -83,9 +83,9 @@ internal class HoldemHand : HandRank
                 {
                     do
                     {
-                        // Contains matches by reference, so UsesBoard is true only when the best
-                        // combination holds one of these exact board card objects.
-                        if (this.BestCombination.Cards.Contains(this.BoardCards[cardIndex]))
+                        // Cards are matched by suit and rank, because the ace of a wheel is a
+                        // copy of the player's ace (see FindStraight).
+                        if (this.BestCombination.Cards.Exists(card => card.Equals(this.BoardCards[cardIndex])))
                             this.UsesBoard = true;
                         cardIndex++;
                     }
@@ -96,9 +96,10 @@ internal class HoldemHand : HandRank
         else
         {
             this.UsesBoard = true;
-            // The high-card result shares the BoardCards list itself. Sorting it in
-            // CompareKickerCards reorders BoardCards too.
-            best.Cards = this.BoardCards;
+            // A high-card hand is ranked by the five highest of all its cards, so a board that
+            // outranks both players' cards plays for both.
+            allCards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.eval_ᜁ));
+            best.Cards = allCards.GetRange(Math.Max(0, allCards.Count - 5), Math.Min(5, allCards.Count));
         }
     }
 
@@ -235,7 +236,9 @@ internal class HoldemHand : HandRank
             while (index < cards.Count);
         }
         // The loop records a run only at a gap, so the run that reaches the last card is counted
-        // here.
+        // here, and taken back out of straightCards when it is 2 to 4 cards long.
+        if (runLength >= 2 && runLength <= 4)
+            straightCards.RemoveRange(straightCards.Count - runLength, runLength);
         if (runLength > longestRun)
         {
             longestRun = runLength;
