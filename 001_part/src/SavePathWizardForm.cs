@@ -313,9 +313,12 @@ public partial class SavePathWizardForm : Form
                 UpdateTrackerNextButton();
                 break;
             case 3:
-                // Record where the manual page was entered from. The backward branch of
-                // OnBeforeSwitchPages uses this.
-                selectPathManualPage.Tag = e.OldIndex;
+                // Record where the manual page was entered from going forward. The backward branch
+                // of OnBeforeSwitchPages uses this.
+                if (e.OldIndex < e.NewIndex)
+                {
+                    selectPathManualPage.Tag = e.OldIndex;
+                }
                 UpdateManualNextButton();
                 break;
             case 4:

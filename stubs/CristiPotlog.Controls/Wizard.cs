@@ -231,9 +231,10 @@ namespace CristiPotlog.Controls
                 titleLabel.Bounds = new Rectangle(12, 6, Width - 84, 18);
                 descriptionLabel.Bounds = new Rectangle(24, 26, Width - 96, 36);
             }
+            // As in the original control, a page spans the header too: its controls start below it.
             foreach (WizardPage page in Pages)
             {
-                page.Bounds = new Rectangle(0, HeaderHeight, Width, bottom - HeaderHeight);
+                page.Bounds = new Rectangle(0, 0, Width, bottom);
             }
             cancelButton.Bounds = new Rectangle(Width - 88, bottom + 12, 75, 23);
             nextButton.Bounds = new Rectangle(Width - 176, bottom + 12, 75, 23);
