@@ -231,7 +231,7 @@ namespace CristiPotlog.Controls
                 titleLabel.Bounds = new Rectangle(12, 6, Width - 84, 18);
                 descriptionLabel.Bounds = new Rectangle(24, 26, Width - 96, 36);
             }
-            // As in the original control, a page spans the header too: its controls start below it.
+            // A page spans the header too: the form places its controls below the header.
             foreach (WizardPage page in Pages)
             {
                 page.Bounds = new Rectangle(0, 0, Width, bottom);
