@@ -25,7 +25,12 @@ internal static class Program
             return 2;
         }
         ExporterKind kind = ExporterKind.PokerStars;
-        if (args.Length > 2 && (!Enum.TryParse(args[2], true, out kind) || ExporterFactory.Create(kind) == null))
+        HandHistoryConverter converter = null;
+        if (args.Length < 3 || Enum.TryParse(args[2], true, out kind))
+        {
+            converter = ExporterFactory.Create(kind);
+        }
+        if (converter == null)
         {
             Console.Error.WriteLine("Unknown export kind \"{0}\": use PokerStars or Generic", args[2]);
             return 2;
@@ -47,7 +52,6 @@ internal static class Program
 
         HandHistoryScanner scanner = new HandHistoryScanner(args[0], true);
         HandHistoryParser parser = new HandHistoryParser();
-        HandHistoryConverter converter = ExporterFactory.Create(kind);
         foreach (HandHistoryScanner.ScannedFile file in scanner.GetUpdatedFiles())
         {
             List<HandData> hands = parser.ParseFile(file.File.FullName) ?? new List<HandData>();
