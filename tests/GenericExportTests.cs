@@ -1,7 +1,10 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Xunit;
 
 public class GenericExportTests
@@ -50,5 +53,25 @@ public class GenericExportTests
             "Game #00000100002 starts."
         };
         Assert.Equal(expected, lines.Cast<string>().Take(expected.Length));
+    }
+
+    [Fact]
+    public void AHandThatFailsToConvertIsLeftOutAndTheCultureIsPutBack()
+    {
+        // The first hand's flop actions lose their board line, so writing the flop throws.
+        string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "TonyBet.txt");
+        HandData hand = new HandHistoryParser().ParseFile(path)[0];
+        hand.FlopActions.RemoveAt(0);
+        CultureInfo previous = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.Empty(ExporterFactory.Create(ExporterKind.Generic).ConvertHands(new List<HandData> { hand }));
+            Assert.Equal("de-DE", Thread.CurrentThread.CurrentCulture.Name);
+        }
+        finally
+        {
+            Thread.CurrentThread.CurrentCulture = previous;
+        }
     }
 }

@@ -32,4 +32,13 @@ public class ScannerTests
             Directory.Delete(folder, true);
         }
     }
+
+    [Fact]
+    public void ScannedFilesCompareByPath()
+    {
+        string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "TonyBet.txt");
+        HandHistoryScanner.ScannedFile scanned = new HandHistoryScanner.ScannedFile(file);
+        Assert.Equal(0, scanned.CompareTo(new HandHistoryScanner.ScannedFile(file)));
+        Assert.Equal(0, scanned.CompareTo(file));
+    }
 }

@@ -23,13 +23,15 @@ Carol: calls $4.90 and is all in
     [Fact]
     public void GGHoldemPaysMainPotToShortStackAndSidePotToBetterCaller()
     {
-        string text = Convert(ExporterKind.GG, "Hold'em", line => new NetworkActionParser(line), Streets + @"Alice: shows [Kh Kd]
+        // Alice's all-in mark comes in capitals here.
+        string text = Convert(ExporterKind.GG, "Hold'em", line => new NetworkActionParser(line), Streets.Replace("$2 and is all in", "$2 and is All In") + @"Alice: shows [Kh Kd]
 Bob: shows [Qs Qh]
 Carol: shows [9s 9h]
 Carol collected $6 from pot
 Alice collected $6 from pot
 *** SUMMARY ***
 Board [Kc 9d 5c 2h 3s]");
+        Assert.Contains("Alice: raises $1.90 to $2 and is all-in", text);
         Assert.Contains("Alice collected $6 from main pot", text);
         Assert.Contains("Carol collected $6 from side pot", text);
         Assert.DoesNotContain("Bob collected", text);

@@ -103,4 +103,23 @@ public class TonyBetParserTests
         Assert.Equal("USD $", hands[1].CurrencyCode + " " + hands[1].CurrencySymbol);
         Assert.True(hands[1].HasError);
     }
+
+    [Fact]
+    public void ParseFileKeepsTheLastSeatAndReadsCutHands()
+    {
+        // A hand whose seat lines end it keeps all its seats; a hand cut after its table line has
+        // no seats, and one cut after its header is a null entry.
+        List<HandData> hands = Parse(
+            "TonyBet Hand #7: Hold'em No Limit ($0.05/$0.10) usd - 2026/12/01 20:15:30",
+            "Table 'X' 6-max Seat #1 is the button",
+            "Seat 1: Alice ($10.00 in chips)",
+            "Seat 2: Bob ($10.00 in chips)",
+            "TonyBet Hand #8: Hold'em No Limit ($0.05/$0.10) usd - 2026/12/01 20:16:30",
+            "Table 'X' 6-max Seat #1 is the button",
+            "TonyBet Hand #9: Hold'em No Limit ($0.05/$0.10) usd - 2026/12/01 20:17:30");
+        Assert.Equal(3, hands.Count);
+        Assert.Equal(new[] { "1 Alice 10 0", "2 Bob 10 0" }, hands[0].Seats.Cast<Seat>().Select(SeatText));
+        Assert.Empty(hands[1].Seats);
+        Assert.Null(hands[2]);
+    }
 }

@@ -37,6 +37,8 @@ public partial class SavePathWizardForm : Form
         foreach (RadioButton radioButton in trackerRadioButtons)
         {
             pnlTrackerConfigSelections.Controls.Remove(radioButton);
+            radioButton.CheckedChanged -= trackerSelectionChangedHandler;
+            radioButton.Dispose();
         }
         trackerRadioButtons.Clear();
 

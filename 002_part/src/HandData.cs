@@ -1419,6 +1419,7 @@ public class HandData
 						highest = total;
 					}
 				}
+				playerTotal = action.Amount;
 				if (totals.ContainsKey(action.PlayerName))
 				{
 					playerTotal = totals[action.PlayerName] + action.Amount;
@@ -1440,6 +1441,7 @@ public class HandData
 				AddAmount(totals, action.PlayerName, action.Amount);
 			}
 			highest = 0f;
+			totals.Clear();
 		}
 	}
 
@@ -2634,7 +2636,7 @@ public class HandData
 		bool found = cards != null && cards.Count > 0;
 		if (street == FlopActions)
 		{
-			if (found)
+			if (found && cards.Count >= 3)
 			{
 				action.Cards = string.Format("[{0} {1} {2}]", cards[0].Value, cards[1].Value, cards[2].Value);
 				action.Text = "FLOP";
@@ -2647,7 +2649,7 @@ public class HandData
 		}
 		if (street == TurnActions)
 		{
-			if (found)
+			if (found && cards.Count >= 4)
 			{
 				action.Cards = string.Format("[{0} {1} {2}] [{3}]", cards[0].Value, cards[1].Value, cards[2].Value, cards[3].Value);
 				action.Text = "TURN";
@@ -2660,7 +2662,7 @@ public class HandData
 		}
 		if (street == RiverActions)
 		{
-			if (found)
+			if (found && cards.Count >= 5)
 			{
 				action.Cards = string.Format("[{0} {1} {2} {3}] [{4}]", cards[0].Value, cards[1].Value, cards[2].Value, cards[3].Value, cards[4].Value);
 				action.Text = "RIVER";

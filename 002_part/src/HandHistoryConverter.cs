@@ -343,9 +343,11 @@ public class GenericExporter : HandHistoryConverter
         {
             HandData handCopy = new HandData(hand, ExporterKind.PartyPoker);
             // Numbers and dates are formatted with en-US culture. The previous culture is put back
-            // on every return path below, so any new early return must also restore it.
+            // on every return path below, and by the finally block when a street throws.
             CultureInfo previousCulture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            try
+            {
             ArrayList converted = new ArrayList();
 
             try
@@ -428,6 +430,11 @@ public class GenericExporter : HandHistoryConverter
 
             Thread.CurrentThread.CurrentCulture = previousCulture;
             return converted;
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = previousCulture;
+            }
         }
         return null;
     }

@@ -91,9 +91,9 @@ public class HandHistoryParser : HandParserBase
 				}
 				result.PlayedAt = DateTime.Parse(matchCollection[0].Groups[9].Value);
 			}
-			// Line 1 must hold the table name, table size and button seat; if it does not match,
-			// the whole hand is null even when the header matched.
-			matchCollection = new OtherPatterns.TableNameDealSeat().Matches(lines[1]);
+			// Line 1 must hold the table name, table size and button seat; if it is missing or does
+			// not match, the whole hand is null even when the header matched.
+			matchCollection = lines.Count > 1 ? new OtherPatterns.TableNameDealSeat().Matches(lines[1]) : null;
 			if (matchCollection != null && matchCollection.Count > 0)
 			{
 				if (result.IsTournament)
@@ -113,13 +113,12 @@ public class HandHistoryParser : HandParserBase
 				int lineIndex = 2;
 				Regex regex = new OtherPatterns.UserSeat();
 				result.Seats = new ArrayList();
-				// Seat lines are read from line 2 onward until one fails to match; the loop also
-				// stops one line short of the end, so a hand made only of seat lines loses its
-				// last seat.
-				while (true)
+				// Seat lines are read from line 2 onward until one fails to match or the hand's
+				// lines end.
+				while (lineIndex < lines.Count)
 				{
 					matchCollection = regex.Matches(lines[lineIndex]);
-					if (matchCollection == null || matchCollection.Count <= 0 || lineIndex + 1 >= lines.Count)
+					if (matchCollection == null || matchCollection.Count <= 0)
 					{
 						break;
 					}

@@ -65,8 +65,8 @@ class HandHistoryScanner
         }
 
         /// <summary>
-        /// Only string comparison is handled. Any other type passed here makes the method call
-        /// itself again.
+        /// Compares the full path with a string, or with the path of another ScannedFile; any
+        /// other object is compared through its text.
         /// </summary>
         public virtual int CompareTo(object obj)
         {
@@ -85,7 +85,7 @@ class HandHistoryScanner
             }
             else
             {
-                return CompareTo(obj);
+                return CompareTo(obj is ScannedFile ? ((ScannedFile)obj).File?.FullName : obj.ToString());
             }
         }
     }

@@ -370,9 +370,10 @@ internal class HoldemHand : HandRank
                 straightResult.Kind = HoldemHand.CombinationKind.StraightFlush;
             }
             // The straight's single value is thrown away and rebuilt below according to the final
-            // kind.
+            // kind. A straight flush keeps FindStraight's order, in which a wheel's ace comes first.
             result.Values.Clear();
-            result.Cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.eval_ᜁ));
+            if (result.Kind == HoldemHand.CombinationKind.Flush)
+                result.Cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.eval_ᜁ));
             if (result.Kind == HoldemHand.CombinationKind.StraightFlush && result.Cards[result.Cards.Count - 1].Rank == 12)
             {
                 result.Kind = HoldemHand.CombinationKind.RoyalFlush;
@@ -619,8 +620,9 @@ internal class HoldemHand : HandRank
                                 {
                                     break;
                                 }
-                                // The three highest cards outside the pair become kickers. With
-                                // fewer than three other cards, the check below throws.
+                                // The three highest cards outside the pair become kickers. A pair
+                                // of fewer than five cards, such as a pocket pair alone, keeps
+                                // fewer.
                                 if (!result.Cards.Contains(cards[kickerIndex]))
                                 {
                                     result.Kickers.Add(cards[kickerIndex]);
@@ -629,7 +631,7 @@ internal class HoldemHand : HandRank
                                 --kickerIndex;
                             } while (kickerIndex >= 0);
                         }
-                        if (kickersLeft > 0)
+                        if (kickersLeft > 0 && cards.Count >= 5)
                         {
                             throw new HoldemHand.HandException("Wrong kickers count for pair combination");
                         }
@@ -1017,9 +1019,9 @@ internal class HoldemHand : HandRank
                     {
                         return -1;
                     }
-                    // Pair hands fall back to three kickers in order, so each result needs at
-                    // least three kickers.
-                    for (int index = 0; index < 3; index++)
+                    // Pair hands fall back to up to three kickers in order, as many as both
+                    // results hold.
+                    for (int index = 0; index < 3 && index < first.Kickers.Count && index < second.Kickers.Count; index++)
                     {
                         if (first.Kickers[index].Rank > second.Kickers[index].Rank)
                         {
@@ -1192,43 +1194,23 @@ internal class HoldemHand : HandRank
     public int CompareCombinations(HoldemHand other)
     {
         int result;
-        bool otherUsesBoard = other.UsesBoard;
-        // When both hands use the board, the higher kind wins, and equal kinds go to the
-        // tie-break.
-        if (otherUsesBoard && this.UsesBoard)
+        // The higher kind wins, and equal kinds go to the tie-break, whether or not each best
+        // combination takes board cards.
+        HoldemHand.CombinationResult otherBest = other.BestCombination;
+        HoldemHand.CombinationResult best = this.BestCombination;
+        if (otherBest.Kind > best.Kind)
         {
-            HoldemHand.CombinationResult otherBest = other.BestCombination;
-            HoldemHand.CombinationResult best = this.BestCombination;
-            if (otherBest.Kind > best.Kind)
-            {
-                result = -1;
-            }
-            else if (otherBest.Kind == best.Kind)
-            {
-                result = HoldemHand.CompareKickerCards(best, otherBest);
-            }
-            else
-            {
-                result = 1;
-            }
-            return result;
+            result = -1;
         }
-        // When exactly one hand uses the board, that hand ranks higher.
-        if (this.UsesBoard)
+        else if (otherBest.Kind == best.Kind)
         {
-            return 1;
+            result = HoldemHand.CompareKickerCards(best, otherBest);
         }
-        if (otherUsesBoard)
+        else
         {
-            return -1;
+            result = 1;
         }
-        // This throws System.Exception, not HandException, so handlers that catch only
-        // HandException will not see it.
-        if (other.HoleCombination.Kind != this.HoleCombination.Kind)
-        {
-            throw new Exception("Combination types should be equal");
-        }
-        return HoldemHand.CompareKickerCards(this.BestCombination, other.BestCombination);
+        return result;
     }
 
     public class HoleCards

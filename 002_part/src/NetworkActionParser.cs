@@ -68,7 +68,7 @@ internal class NetworkActionParser : ActionParserBase
                             // 2 becomes Text.
                             this.Amount = Module1.ParseAmount(matchs[0].Groups[3].Value);
                             this.Text = matchs[0].Groups[2].Value;
-                            if (matchs[0].Groups[4].Value.Contains("all in"))
+                            if (matchs[0].Groups[4].Value.ToLower().Contains("all in"))
                             {
                                 this.IsAllIn = true;
                             }

@@ -76,7 +76,7 @@ internal class PatternActionParser : ActionParserBase
                             // as Text. The amount is in group 3 here, unlike Call and Bet.
                             this.Amount = Module1.ParseAmount(matchs[0].Groups[3].Value);
                             this.Text = matchs[0].Groups[2].Value;
-                            if (matchs[0].Groups[4].Value.Contains("all in"))
+                            if (matchs[0].Groups[4].Value.ToLower().Contains("all in"))
                             {
                                 this.IsAllIn = true;
                             }

@@ -147,8 +147,8 @@ class PocketCombinations : HoldemHand, HandRank {
         }
 
         // Starting at zero means a combination needs at least one win to be picked. If every
-        // comparison tied or none ran, BestCombination becomes null. A later key replaces the pick
-        // only with strictly more wins.
+        // comparison tied or none ran, every combination is as good as the first, which is taken.
+        // A later key replaces the pick only with strictly more wins.
         max_wins_count = 0;
         jfound = -1;
         foreach (int key in winCounts.Keys) {
@@ -161,7 +161,7 @@ class PocketCombinations : HoldemHand, HandRank {
             BestCombination = combinations[jfound];
         }
         else {
-            BestCombination = null;
+            BestCombination = combinations.Count > 0 ? combinations[0] : null;
         }
     }
 

@@ -64,10 +64,12 @@ public class PokerStarsExporter : HandHistoryConverter
             return null;
         }
         // The thread culture is switched to en-US so that numbers use a dot as decimal separator
-        // and dates format consistently. Every return after this point restores the saved culture;
-        // a thrown exception does not.
+        // and dates format consistently. Every return after this point restores the saved culture,
+        // and so does the finally block when an exception is thrown.
         System.Globalization.CultureInfo currentCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
         System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.CreateSpecificCulture("en-US");
+        try
+        {
         hand = new HandData(source, ExporterKind.PokerStars);
         var outstr = new System.Collections.ArrayList();
         // Two blank lines come before each hand so consecutive hands in the output stay separated.
@@ -434,5 +436,10 @@ public class PokerStarsExporter : HandHistoryConverter
         logger.Error("Hand {0} - user seats are null or empty, cannot convert to PokerStars", hand.HandId);
         System.Threading.Thread.CurrentThread.CurrentCulture = currentCulture;
         return null;
+        }
+        finally
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = currentCulture;
+        }
     }
 }

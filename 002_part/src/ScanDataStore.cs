@@ -343,7 +343,14 @@ internal partial class ScanDataStore
                 oQuery.Parameters.Add(new SQLiteParameter("prmLastModify", lCurrentModify));
                 oQuery.Parameters.Add(new SQLiteParameter("prmLastPos", lastPos));
 
-                oQuery.ExecuteNonQuery();
+                try
+                {
+                    oQuery.ExecuteNonQuery();
+                }
+                finally
+                {
+                    connection.Close();
+                }
             }
             connection.Close();
         }

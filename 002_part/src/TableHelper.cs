@@ -129,7 +129,7 @@ public class TableHelper
 		}
 		if (gameType.Equals("Omaha Hi"))
 		{
-			gameCode = "O8";
+			gameCode = "O";
 		}
 		if (gameType.Equals("Omaha Hi-Lo") || gameType.Equals("Omaha Hi/Lo"))
 		{

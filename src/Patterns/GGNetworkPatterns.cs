@@ -4,12 +4,12 @@ using System.Text.RegularExpressions;
 namespace GGNetwork.UserActionPatterns
 {
     /// <summary>
-    /// "Alice: calls $0.25 and is all in": 1 player, 2 amount, 3 all-in mark
+    /// "Alice: calls $0.25 and is all in": 1 player, 2 amount, 3 all-in mark, in any case
     /// </summary>
     public class Call : Regex
     {
         public Call()
-            : base(@"^(.+): calls [€$]?([\d.,]+)( and is all in)?$", RegexOptions.Compiled)
+            : base(@"^(.+): calls [€$]?([\d.,]+)( and is (?i:all in))?$", RegexOptions.Compiled)
         {
         }
     }
@@ -37,23 +37,23 @@ namespace GGNetwork.UserActionPatterns
     }
 
     /// <summary>
-    /// "Alice: raises $0.20 to $0.30 and is all in": 1 player, 2 the raise, 3 the total, 4 all-in mark
+    /// "Alice: raises $0.20 to $0.30 and is all in": 1 player, 2 the raise, 3 the total, 4 all-in mark, in any case
     /// </summary>
     public class Raise : Regex
     {
         public Raise()
-            : base(@"^(.+): raises [€$]?([\d.,]+) to [€$]?([\d.,]+)( and is all in)?$", RegexOptions.Compiled)
+            : base(@"^(.+): raises [€$]?([\d.,]+) to [€$]?([\d.,]+)( and is (?i:all in))?$", RegexOptions.Compiled)
         {
         }
     }
 
     /// <summary>
-    /// "Alice: bets $0.40 and is all in": 1 player, 2 amount, 3 all-in mark
+    /// "Alice: bets $0.40 and is all in": 1 player, 2 amount, 3 all-in mark, in any case
     /// </summary>
     public class Bet : Regex
     {
         public Bet()
-            : base(@"^(.+): bets [€$]?([\d.,]+)( and is all in)?$", RegexOptions.Compiled)
+            : base(@"^(.+): bets [€$]?([\d.,]+)( and is (?i:all in))?$", RegexOptions.Compiled)
         {
         }
     }
