@@ -342,8 +342,8 @@ public class GenericExporter : HandHistoryConverter
         if (hand != null && !hand.IsTournament)
         {
             HandData handCopy = new HandData(hand, ExporterKind.PartyPoker);
-            // Numbers and dates are formatted with en-US culture. The previous culture is put back
-            // on every return path below, and by the finally block when a street throws.
+            // Numbers and dates are formatted with en-US culture. The finally block puts the
+            // previous culture back on every return path below, and when a street throws.
             CultureInfo previousCulture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
             try
@@ -356,7 +356,6 @@ public class GenericExporter : HandHistoryConverter
             }
             catch (Exception)
             {
-                Thread.CurrentThread.CurrentCulture = previousCulture;
                 return null;
             }
 
@@ -378,7 +377,6 @@ public class GenericExporter : HandHistoryConverter
                 if (summary != null && summary.Count > 0)
                 {
                     converted.AddRange((ICollection)this.WriteStreet(handCopy.SummaryActions, Street.Showdown));
-                    Thread.CurrentThread.CurrentCulture = previousCulture;
                     return converted;
                 }
             }
@@ -393,7 +391,6 @@ public class GenericExporter : HandHistoryConverter
                 if (summary != null && summary.Count > 0)
                 {
                     converted.AddRange((ICollection)this.WriteStreet(handCopy.SummaryActions, Street.Showdown));
-                    Thread.CurrentThread.CurrentCulture = previousCulture;
                     return converted;
                 }
             }
@@ -408,7 +405,6 @@ public class GenericExporter : HandHistoryConverter
                 if (summary != null && summary.Count > 0)
                 {
                     converted.AddRange((ICollection)this.WriteStreet(handCopy.SummaryActions, Street.Showdown));
-                    Thread.CurrentThread.CurrentCulture = previousCulture;
                     return converted;
                 }
             }
@@ -428,7 +424,6 @@ public class GenericExporter : HandHistoryConverter
                 converted.AddRange((ICollection)this.WriteStreet(handCopy.SummaryActions, Street.Showdown));
             }
 
-            Thread.CurrentThread.CurrentCulture = previousCulture;
             return converted;
             }
             finally

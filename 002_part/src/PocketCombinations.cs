@@ -99,9 +99,6 @@ class PocketCombinations : HoldemHand, HandRank {
             foreach (Card[] pairCards in pairs) {
                 combination = new HoldemHand(new List<Card>(tripleCards), new List<Card>(pairCards));
                 combination.IsComplete = true;
-                // Each combination plays two of the player's cards, even when its best cards are
-                // all from the board, so each is ranked by kind and kickers alone.
-                combination.UsesBoard = true;
                 combinations.Add(combination);
             }
         }

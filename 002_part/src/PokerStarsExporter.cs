@@ -64,8 +64,8 @@ public class PokerStarsExporter : HandHistoryConverter
             return null;
         }
         // The thread culture is switched to en-US so that numbers use a dot as decimal separator
-        // and dates format consistently. Every return after this point restores the saved culture,
-        // and so does the finally block when an exception is thrown.
+        // and dates format consistently. The finally block restores the saved culture on every
+        // return after this point, and when an exception is thrown.
         System.Globalization.CultureInfo currentCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
         System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.CreateSpecificCulture("en-US");
         try
@@ -139,7 +139,6 @@ public class PokerStarsExporter : HandHistoryConverter
             else
             {
                 logger.Error("Hand {0} is tournament type, but tournament data is null, cannot convert to PokerStars", hand.HandId);
-                System.Threading.Thread.CurrentThread.CurrentCulture = currentCulture;
                 return null;
             }
         }
@@ -428,13 +427,11 @@ public class PokerStarsExporter : HandHistoryConverter
                 }
             }
 
-            System.Threading.Thread.CurrentThread.CurrentCulture = currentCulture;
             return outstr;
         }
         // Reached when the seat list is null or empty; only the table line and the lines before it
         // were built, and they are discarded.
         logger.Error("Hand {0} - user seats are null or empty, cannot convert to PokerStars", hand.HandId);
-        System.Threading.Thread.CurrentThread.CurrentCulture = currentCulture;
         return null;
         }
         finally
