@@ -98,7 +98,7 @@ internal class HoldemHand : HandRank
             this.UsesBoard = true;
             // A high-card hand is ranked by the five highest of all its cards, so a board that
             // outranks both players' cards plays for both.
-            allCards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.eval_ᜁ));
+            allCards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.CompareByRank));
             best.Cards = allCards.GetRange(Math.Max(0, allCards.Count - 5), Math.Min(5, allCards.Count));
         }
     }
@@ -182,7 +182,7 @@ internal class HoldemHand : HandRank
         int longestRun = 0;
         // Later code reads the last card as the highest rank, so this ordering must sort ascending
         // by rank. Duplicate ranks give a difference of 0, which neither extends nor breaks a run.
-        cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.eval_ᜁ));
+        cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.CompareByRank));
         var straightCards = new List<HoldemHand.HoleCards>();
         var lowAces = new List<HoldemHand.HoleCards>();
         foreach (HoldemHand.HoleCards card in cards)
@@ -266,7 +266,7 @@ internal class HoldemHand : HandRank
                 // is 5 through 9.
                 int cardIndex = straightCards.Count - 1;
                 int taken = 0;
-                straightCards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.eval_ᜁ));
+                straightCards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.CompareByRank));
                 do
                 {
                     if (cardIndex < 0)
@@ -283,7 +283,7 @@ internal class HoldemHand : HandRank
                 result.Cards = straightCards;
             }
             result.Kind = HoldemHand.CombinationKind.Straight;
-            result.Cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.eval_ᜁ));
+            result.Cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.CompareByRank));
             foreach (HoldemHand.HoleCards straightCard in result.Cards)
             {
                 if (straightCard.Rank == -1)
@@ -307,7 +307,7 @@ internal class HoldemHand : HandRank
     {
         // The scan below treats neighbouring cards of the same suit as one group, so this ordering
         // must keep each suit together.
-        cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.eval_ᜀ));
+        cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.CompareBySuitThenRank));
         int longestRun;
         int runLength;
         int index = 1;
@@ -373,7 +373,7 @@ internal class HoldemHand : HandRank
             // kind. A straight flush keeps FindStraight's order, in which a wheel's ace comes first.
             result.Values.Clear();
             if (result.Kind == HoldemHand.CombinationKind.Flush)
-                result.Cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.eval_ᜁ));
+                result.Cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.CompareByRank));
             if (result.Kind == HoldemHand.CombinationKind.StraightFlush && result.Cards[result.Cards.Count - 1].Rank == 12)
             {
                 result.Kind = HoldemHand.CombinationKind.RoyalFlush;
@@ -422,7 +422,7 @@ internal class HoldemHand : HandRank
 
     protected HoldemHand.CombinationResult FindOfAKind(List<HoldemHand.HoleCards> cards)
     {
-        cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.eval_ᜁ));
+        cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.CompareByRank));
         List<byte[]> groups = new List<byte[]>();
         int index = 1;
         int groupSize = 1;
@@ -611,7 +611,7 @@ internal class HoldemHand : HandRank
                         int kickersLeft = 3;
                         // cards already has this order from the sort above, so kickerIndex, taken
                         // before this sort, still points at the highest card.
-                        cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.eval_ᜁ));
+                        cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.CompareByRank));
                         if (kickerIndex >= 0)
                         {
                             do
@@ -696,7 +696,7 @@ internal class HoldemHand : HandRank
                                 --cardIndex;
                             } while (cardIndex >= 0);
                         }
-                        cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.eval_ᜁ));
+                        cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.CompareByRank));
                         int kickerIndex = cards.Count - 1;
                         bool kickerFound = false;
                         while (kickerIndex >= 0 && !kickerFound)
@@ -759,7 +759,7 @@ internal class HoldemHand : HandRank
                                 --cardIndex;
                             } while (cardIndex >= 0);
                         }
-                        cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.eval_ᜁ));
+                        cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.CompareByRank));
                         int kickerIndex = cards.Count - 1;
                         int kickersLeft = 2;
                         // Up to two kickers are taken. Fewer are kept without an error when fewer
@@ -782,7 +782,7 @@ internal class HoldemHand : HandRank
                             throw new HoldemHand.HandException("Wrong card count for FullHouse");
                         }
                         Dictionary<int, int> rankCounts = new Dictionary<int, int>();
-                        result.Cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.eval_ᜁ));
+                        result.Cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.CompareByRank));
                         foreach (HoldemHand.HoleCards card in result.Cards)
                         {
                             if (!rankCounts.ContainsKey(card.Rank))
@@ -843,7 +843,7 @@ internal class HoldemHand : HandRank
                         // quads, so the quad rank has to be found.
                         if (result.Cards.Count > 4)
                         {
-                            result.Cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.eval_ᜁ));
+                            result.Cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.CompareByRank));
                             int fourRank = 0;
                             bool found = false;
                             int sameCount = 1;
@@ -912,7 +912,7 @@ internal class HoldemHand : HandRank
                         {
                             throw new HoldemHand.HandException("Cannot find kicker for care");
                         }
-                        restCards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.eval_ᜁ));
+                        restCards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.CompareByRank));
                         result.Kickers.Add(restCards[restCards.Count - 1]);
                         break;
                     }
@@ -992,8 +992,8 @@ internal class HoldemHand : HandRank
         {
             case HoldemHand.CombinationKind.HighCard:
                 {
-                    first.Cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.eval_ᜁ));
-                    second.Cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.eval_ᜁ));
+                    first.Cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.CompareByRank));
+                    second.Cards.Sort(new Comparison<HoldemHand.HoleCards>(Module1.CompareByRank));
                     // High cards are compared from the top down, position by position, so both
                     // lists need the same number of cards.
                     for (int index = first.Cards.Count - 1; index >= 0; index--)

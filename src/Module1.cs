@@ -56,7 +56,7 @@ internal static class Module1
     /// <summary>
     /// Orders cards ascending by rank.
     /// </summary>
-    public static int eval_ᜁ(HoldemHand.HoleCards first, HoldemHand.HoleCards second)
+    public static int CompareByRank(HoldemHand.HoleCards first, HoldemHand.HoleCards second)
     {
         return first.Rank.CompareTo(second.Rank);
     }
@@ -64,7 +64,7 @@ internal static class Module1
     /// <summary>
     /// Orders cards by suit, then ascending by rank, so that each suit stays together.
     /// </summary>
-    public static int eval_ᜀ(HoldemHand.HoleCards first, HoldemHand.HoleCards second)
+    public static int CompareBySuitThenRank(HoldemHand.HoleCards first, HoldemHand.HoleCards second)
     {
         int bySuit = first.Suit.CompareTo(second.Suit);
         return bySuit != 0 ? bySuit : first.Rank.CompareTo(second.Rank);
