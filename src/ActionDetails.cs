@@ -1,31 +1,31 @@
 /// <summary>
-/// Per-action data kept with a parsed action: timing, stake, balance, seat, position and all-in
-/// state.
+/// The tournament data of a tournament hand: tournament id, buy-in, fee, blind level, table
+/// number, whether it is a freeroll, and the tournament name.
 /// </summary>
 public class ActionDetails
 {
-    public long Timestamp;
-    public float Stake;
-    public float Balance;
-    public int SeatNumber;
-    public int Position;
-    public bool IsAllIn;
-    public string Label;
+    public long TournamentId;
+    public float BuyIn;
+    public float Fee;
+    public int Level;
+    public int TableNumber;
+    public bool IsFreeroll;
+    public string TournamentName;
 
     public ActionDetails()
     {
     }
 
     /// <summary>
-    /// Copies the numeric fields and the all-in flag from the given instance.
+    /// Copies the numeric fields and the freeroll flag from the given instance.
     /// </summary>
     public ActionDetails(ActionDetails m)
     {
-        this.Timestamp = m.Timestamp;
-        this.Stake = m.Stake;
-        this.Balance = m.Balance;
-        this.SeatNumber = m.SeatNumber;
-        this.Position = m.Position;
-        this.IsAllIn = m.IsAllIn;
+        this.TournamentId = m.TournamentId;
+        this.BuyIn = m.BuyIn;
+        this.Fee = m.Fee;
+        this.Level = m.Level;
+        this.TableNumber = m.TableNumber;
+        this.IsFreeroll = m.IsFreeroll;
     }
 }

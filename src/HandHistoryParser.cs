@@ -64,14 +64,14 @@ public class HandHistoryParser : HandParserBase
 				// Tournament hands carry no currency; the extra details live in Metadata instead.
 				result.Metadata = new ActionDetails
 				{
-					IsAllIn = true,
-					Balance = 0f,
-					Stake = 0f
+					IsFreeroll = true,
+					Fee = 0f,
+					BuyIn = 0f
 				};
 				result.HandId = long.Parse(matchCollection[0].Groups[1].Value);
-				result.Metadata.Timestamp = long.Parse(matchCollection[0].Groups[2].Value);
+				result.Metadata.TournamentId = long.Parse(matchCollection[0].Groups[2].Value);
 				result.Description = matchCollection[0].Groups[2].Value;
-				result.Metadata.Label = matchCollection[0].Groups[3].Value;
+				result.Metadata.TournamentName = matchCollection[0].Groups[3].Value;
 				result.GameType = matchCollection[0].Groups[4].Value;
 				result.LimitType = matchCollection[0].Groups[5].Value;
 				result.SmallBlind = Module1.ParseAmount(matchCollection[0].Groups[6].Value);
@@ -83,11 +83,11 @@ public class HandHistoryParser : HandParserBase
 					result.AnteAmount = ante;
 					// Blinds are truncated to whole chips before the lookup, so 25.9 is looked up
 					// as 25.
-					result.Metadata.SeatNumber = this.GetBlindLevel((int)System.Convert.ToInt64(result.SmallBlind), (int)System.Convert.ToInt64(ante));
+					result.Metadata.Level = this.GetBlindLevel((int)System.Convert.ToInt64(result.SmallBlind), (int)System.Convert.ToInt64(ante));
 				}
 				else
 				{
-					result.Metadata.SeatNumber = this.GetBlindLevel((int)System.Convert.ToInt64(result.SmallBlind), 0);
+					result.Metadata.Level = this.GetBlindLevel((int)System.Convert.ToInt64(result.SmallBlind), 0);
 				}
 				result.PlayedAt = DateTime.Parse(matchCollection[0].Groups[9].Value);
 			}
@@ -101,7 +101,7 @@ public class HandHistoryParser : HandParserBase
 					// For tournaments the table number is appended to the tournament id text, e.g.
 					// "12345 7".
 					result.Description = result.Description + " " + matchCollection[0].Groups[1].Value;
-					result.Metadata.Position = int.Parse(matchCollection[0].Groups[1].Value);
+					result.Metadata.TableNumber = int.Parse(matchCollection[0].Groups[1].Value);
 				}
 				else
 				{

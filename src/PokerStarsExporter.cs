@@ -115,26 +115,26 @@ public class PokerStarsExporter : HandHistoryConverter
                 level = "";
                 levelPrefix = level;
                 tableText = level;
-                if (tournament.IsAllIn)
+                if (tournament.IsFreeroll)
                 {
                     buyIn = "Freeroll ";
                 }
                 else
                 {
-                    // Produces text like "€10+€1 EUR": the stake, then Balance, each prefixed with
+                    // Produces text like "€10+€1 EUR": the buy-in, then the fee, each prefixed with
                     // the currency symbol, then the code returned by CurrencyHelper.
-                    buyIn = string.Format("{2}{0}+{2}{1} {3}", tournament.Stake, hand.Metadata.Balance, currency, CurrencyHelper.CodeFor(currency));
+                    buyIn = string.Format("{2}{0}+{2}{1} {3}", tournament.BuyIn, hand.Metadata.Fee, currency, CurrencyHelper.CodeFor(currency));
                 }
-                var tableNumber = hand.Metadata.Position;
+                var tableNumber = hand.Metadata.TableNumber;
                 if (tableNumber > 0)
                 {
                     tableText = string.Format("Table #{0}, ", tableNumber);
                 }
 
-                level = BuyInFormatter.Format(hand.Metadata.SeatNumber);
+                level = BuyInFormatter.Format(hand.Metadata.Level);
                 // Placeholder {10} puts the table text before the buy-in even though it is the
                 // last argument.
-                outstr.Add(string.Format("PokerStars Game #{0}: Tournament #{1}, {10}{2} {3} {4}Limit - Level {5} ({6}{7}/{8}) - {9:yyyy\\/MM\\/dd HH\\:mm\\:ss} ET", gschGameId, hand.Metadata.Timestamp, buyIn, hand.GameType, hand.LimitType, level, levelPrefix, hand.SmallBlind, hand.BigBlind, hand.PlayedAt, tableText));
+                outstr.Add(string.Format("PokerStars Game #{0}: Tournament #{1}, {10}{2} {3} {4}Limit - Level {5} ({6}{7}/{8}) - {9:yyyy\\/MM\\/dd HH\\:mm\\:ss} ET", gschGameId, hand.Metadata.TournamentId, buyIn, hand.GameType, hand.LimitType, level, levelPrefix, hand.SmallBlind, hand.BigBlind, hand.PlayedAt, tableText));
             }
             else
             {

@@ -71,13 +71,13 @@ public class TonyBetParserTests
         HandData tournament = hands[3];
         Assert.True(tournament.IsTournament);
         Assert.Equal(200001L, tournament.HandId);
-        Assert.Equal(5001L, tournament.Metadata.Timestamp);
-        Assert.Equal("Sunday Freeroll", tournament.Metadata.Label);
+        Assert.Equal(5001L, tournament.Metadata.TournamentId);
+        Assert.Equal("Sunday Freeroll", tournament.Metadata.TournamentName);
         Assert.Equal("5001 7", tournament.Description);
-        Assert.Equal(7, tournament.Metadata.Position);
+        Assert.Equal(7, tournament.Metadata.TableNumber);
         Assert.Equal("Hold'em No 150 300 25", FormattableString.Invariant($"{tournament.GameType} {tournament.LimitType} {tournament.SmallBlind} {tournament.BigBlind} {tournament.AnteAmount}"));
         // 150/300 with ante 25 is blind level 6.
-        Assert.Equal(6, tournament.Metadata.SeatNumber);
+        Assert.Equal(6, tournament.Metadata.Level);
         Assert.Equal("", tournament.CurrencySymbol);
         Assert.Equal(new[] { "1 Dave 4500 0", "2 Erin 6200 150", "3 Frank 3100 300" }, tournament.Seats.Cast<Seat>().Select(SeatText));
     }
