@@ -27,13 +27,13 @@ public class Seat : ICloneable {
         PostedAmount = 0;
         Chips = 0;
     }
-    public Seat(int in_seatno, string in_player_name, float in_stake, float in_bet, string in_timebank, string in_old_seatno) {
+    public Seat(int in_seatno, string in_player_name, float in_posted, float in_chips, string in_currency_symbol, string in_currency_code) {
         Number = in_seatno;
         Name = in_player_name;
-        PostedAmount = in_stake;
-        Chips = in_bet;
-        CurrencySymbol = in_timebank;
-        CurrencyCode = in_old_seatno;
+        PostedAmount = in_posted;
+        Chips = in_chips;
+        CurrencySymbol = in_currency_symbol;
+        CurrencyCode = in_currency_code;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
