@@ -81,8 +81,8 @@ public class HandHistoryParser : HandParserBase
 					result.HasAnte = true;
 					float ante = Module1.ParseAmount(matchCollection[0].Groups[8].Value);
 					result.AnteAmount = ante;
-					// Blinds are truncated to whole chips before the lookup, so 25.9 is looked up
-					// as 25.
+					// Blinds are rounded to whole chips before the lookup, so 25.9 is looked up
+					// as 26.
 					result.Metadata.Level = this.GetBlindLevel((int)System.Convert.ToInt64(result.SmallBlind), (int)System.Convert.ToInt64(ante));
 				}
 				else
@@ -105,8 +105,7 @@ public class HandHistoryParser : HandParserBase
 				}
 				else
 				{
-					string input = matchCollection[0].Groups[1].Value;
-					result.Description = TextNormalizer.NormalizeText(input);
+					result.Description = TextNormalizer.NormalizeText(matchCollection[0].Groups[1].Value);
 				}
 				result.TableSize = int.Parse(matchCollection[0].Groups[2].Value);
 				result.ButtonSeat = int.Parse(matchCollection[0].Groups[3].Value);
@@ -125,19 +124,15 @@ public class HandHistoryParser : HandParserBase
 					int seat = int.Parse(matchCollection[0].Groups[1].Value);
 					string name = matchCollection[0].Groups[2].Value;
 					float stack = Module1.ParseAmount(matchCollection[0].Groups[3].Value);
-					string currencyCode = result.CurrencyCode;
-					string currency = result.CurrencySymbol;
 					// Every seat starts with zero posted; blind posts below fill it in.
-					Seat value = new Seat(seat, name, 0f, stack, currency, currencyCode);
-					result.Seats.Add(value);
+					result.Seats.Add(new Seat(seat, name, 0f, stack, result.CurrencySymbol, result.CurrencyCode));
 					lineIndex++;
 				}
 				result.PlayerCount = result.Seats.Count;
-				ArrayList arrayList = new ArrayList();
-				result.PreflopActions = arrayList;
+				result.PreflopActions = new ArrayList();
 				// currentList points to the street now being filled; every later line goes into it
 				// until the next section header switches it.
-				ArrayList currentList = arrayList;
+				ArrayList currentList = result.PreflopActions;
 				for (int lineNumber = lineIndex; lineNumber < lines.Count; lineNumber++)
 				{
 					TonyBetAction action = new TonyBetAction(lines[lineNumber]);
@@ -194,9 +189,8 @@ public class HandHistoryParser : HandParserBase
 							{
 								result.HasRefunds = true;
 							}
-							arrayList = new ArrayList();
-							result.FlopActions = arrayList;
-							currentList = arrayList;
+							result.FlopActions = new ArrayList();
+							currentList = result.FlopActions;
 						}
 						if (action.Text.Contains("TURN"))
 						{
@@ -204,9 +198,8 @@ public class HandHistoryParser : HandParserBase
 							{
 								result.HasRefunds = true;
 							}
-							arrayList = new ArrayList();
-							result.TurnActions = arrayList;
-							currentList = arrayList;
+							result.TurnActions = new ArrayList();
+							currentList = result.TurnActions;
 						}
 						if (action.Text.Contains("RIVER"))
 						{
@@ -214,22 +207,19 @@ public class HandHistoryParser : HandParserBase
 							{
 								result.HasRefunds = true;
 							}
-							arrayList = new ArrayList();
-							result.RiverActions = arrayList;
-							currentList = arrayList;
+							result.RiverActions = new ArrayList();
+							currentList = result.RiverActions;
 						}
 						if (action.Text.Contains("SHOW DOWN"))
 						{
-							arrayList = new ArrayList();
-							result.ShowdownActions = arrayList;
-							currentList = arrayList;
+							result.ShowdownActions = new ArrayList();
+							currentList = result.ShowdownActions;
 							action.Kind = ActionKind.HOLDERCARDS;
 						}
 						if (action.Text.Contains("SUMMARY"))
 						{
-							arrayList = new ArrayList();
-							result.SummaryActions = arrayList;
-							currentList = arrayList;
+							result.SummaryActions = new ArrayList();
+							currentList = result.SummaryActions;
 							action.Kind = ActionKind.HOLDERCARDS;
 						}
 						if (action.Text.Contains("HAND CANCELLED"))
@@ -539,15 +529,15 @@ public class HandHistoryParser : HandParserBase
 		// discarded.
 		for (int i = 0; i < list.Count; i++)
 		{
-			MatchCollection matchCollection = gameIdRegex.Matches(list[i]);
-			MatchCollection matchCollection2 = tournamentIdRegex.Matches(list[i]);
-			if (matchCollection != null && matchCollection.Count > 0)
+			MatchCollection gameMatches = gameIdRegex.Matches(list[i]);
+			MatchCollection tournamentMatches = tournamentIdRegex.Matches(list[i]);
+			if (gameMatches != null && gameMatches.Count > 0)
 			{
 				handLines.Add(new List<string>());
 				index++;
 				handLines[index].Add(list[i]);
 			}
-			else if (matchCollection2 != null && matchCollection2.Count > 0)
+			else if (tournamentMatches != null && tournamentMatches.Count > 0)
 			{
 				handLines.Add(new List<string>());
 				index++;
