@@ -15,9 +15,7 @@ public class PokerStarsExporter : HandHistoryConverter
     public override ArrayList ConvertHands(List<HandData> hands)
     {
         int index;
-        object[] args;
         ArrayList result;
-        Exception error = null;
         if (hands == null)
         {
             logger.Error("Input list is null, cannot convert to PokerStars");
@@ -40,9 +38,7 @@ public class PokerStarsExporter : HandHistoryConverter
                 }
                 catch (Exception ex)
                 {
-                    error = ex;
-                    args = new object[] { hands[index] };
-                    logger.Error(error, "Error converting hand {0} to PokerStars", args);
+                    logger.Error(ex, "Error converting hand {0} to PokerStars", hands[index]);
                 }
             }
             index++;
@@ -74,22 +70,22 @@ public class PokerStarsExporter : HandHistoryConverter
         var outstr = new System.Collections.ArrayList();
         // Two blank lines come before each hand so consecutive hands in the output stay separated.
         outstr.Add(System.Environment.NewLine + System.Environment.NewLine);
-        string gschGameId;
+        string gameId;
         if (_Deleted)
         {
-            gschGameId = string.Format("{0}", source.HandId);
+            gameId = string.Format("{0}", source.HandId);
         }
         else
         {
             // The custom format pads the id to at least eleven digits, so 12345 becomes
             // "00000012345".
-            gschGameId = string.Format("{0:#00000000000}", source.HandId);
+            gameId = string.Format("{0:#00000000000}", source.HandId);
         }
         if (!hand.IsTournament)
         {
             // "#0.##" keeps at most two decimals and drops trailing zeros: 0.5 prints as "0.5",
             // 2.00 as "2".
-            outstr.Add(string.Format("PokerStars Game #{0}: {1} {2} ({3}{4:#0.##}/{3}{5:#0.##} {6}) - {7:yyyy\\/MM\\/dd HH\\:mm\\:ss} ET", gschGameId, hand.GameType, hand.LimitType, hand.CurrencySymbol, hand.SmallBlind, hand.BigBlind, hand.CurrencyCode, hand.PlayedAt));
+            outstr.Add(string.Format("PokerStars Game #{0}: {1} {2} ({3}{4:#0.##}/{3}{5:#0.##} {6}) - {7:yyyy\\/MM\\/dd HH\\:mm\\:ss} ET", gameId, hand.GameType, hand.LimitType, hand.CurrencySymbol, hand.SmallBlind, hand.BigBlind, hand.CurrencyCode, hand.PlayedAt));
         }
         else
         {
@@ -113,8 +109,8 @@ public class PokerStarsExporter : HandHistoryConverter
                 // level, levelPrefix and tableText all start empty; levelPrefix stays empty, and
                 // tableText only gets text when the table number is positive.
                 level = "";
-                levelPrefix = level;
-                tableText = level;
+                levelPrefix = "";
+                tableText = "";
                 if (tournament.IsFreeroll)
                 {
                     buyIn = "Freeroll ";
@@ -134,7 +130,7 @@ public class PokerStarsExporter : HandHistoryConverter
                 level = BuyInFormatter.Format(hand.Metadata.Level);
                 // Placeholder {10} puts the table text before the buy-in even though it is the
                 // last argument.
-                outstr.Add(string.Format("PokerStars Game #{0}: Tournament #{1}, {10}{2} {3} {4}Limit - Level {5} ({6}{7}/{8}) - {9:yyyy\\/MM\\/dd HH\\:mm\\:ss} ET", gschGameId, hand.Metadata.TournamentId, buyIn, hand.GameType, hand.LimitType, level, levelPrefix, hand.SmallBlind, hand.BigBlind, hand.PlayedAt, tableText));
+                outstr.Add(string.Format("PokerStars Game #{0}: Tournament #{1}, {10}{2} {3} {4}Limit - Level {5} ({6}{7}/{8}) - {9:yyyy\\/MM\\/dd HH\\:mm\\:ss} ET", gameId, hand.Metadata.TournamentId, buyIn, hand.GameType, hand.LimitType, level, levelPrefix, hand.SmallBlind, hand.BigBlind, hand.PlayedAt, tableText));
             }
             else
             {
@@ -147,20 +143,14 @@ public class PokerStarsExporter : HandHistoryConverter
         {
             int seatIndex;
             double bigBlindAmount = 0;
-            object[] seatArgs;
             bool antePosted;
-            Seat seat;
-            float posted;
             // The largest amount posted by any seat is kept so the fallback below can tell the big
             // blind from smaller posts.
-            foreach (Seat loopTo in hand.Seats)
+            foreach (Seat seat in hand.Seats)
             {
-                seat = loopTo;
-                seatArgs = new object[] { seat.Number, seat.Name, seat.CurrencySymbol, seat.Chips };
-                outstr.Add(string.Format("Seat {0}: {1} ({2}{3:#0.##} in chips) ", seatArgs));
-                posted = seat.PostedAmount;
-                if (bigBlindAmount < posted)
-                    bigBlindAmount = posted;
+                outstr.Add(string.Format("Seat {0}: {1} ({2}{3:#0.##} in chips) ", seat.Number, seat.Name, seat.CurrencySymbol, seat.Chips));
+                if (bigBlindAmount < seat.PostedAmount)
+                    bigBlindAmount = seat.PostedAmount;
             }
 
             antePosted = false;
@@ -169,13 +159,10 @@ public class PokerStarsExporter : HandHistoryConverter
             // Tournament chip amounts are written with no currency symbol.
             if (hand.IsTournament)
                 symbol = "";
-            ActionParserBase action;
-            ArrayList loopTo1 = hand.PreflopActions;
-            if (loopTo1 != null)
+            if (hand.PreflopActions != null)
             {
-                foreach (ActionParserBase ait in loopTo1)
+                foreach (ActionParserBase action in hand.PreflopActions)
                 {
-                    action = ait;
                     if (action.Kind == ActionKind.Ante)
                     {
                         outstr.Add(string.Format("{0}: posts the ante {1}{2:#0.##}", action.PlayerName, symbol, action.Amount));
@@ -189,17 +176,14 @@ public class PokerStarsExporter : HandHistoryConverter
             // hand-level ante amount. The 0.001 threshold ignores rounding noise.
             if (hand.HasAnte && hand.AnteAmount > 0.001 && antePosted == false)
             {
-                ArrayList loopTo2;
-                loopTo2 = hand.SummaryActions;
-                if (loopTo2 != null)
+                if (hand.SummaryActions != null)
                 {
-                    foreach (ActionParserBase ait in loopTo2)
+                    foreach (ActionParserBase action in hand.SummaryActions)
                     {
-                        action = ait;
                         seatIndex = hand.Seats.IndexOf(action.PlayerName);
                         if (seatIndex > -1)
                         {
-                            seat = (Seat)hand.Seats[seatIndex];
+                            Seat seat = (Seat)hand.Seats[seatIndex];
                             outstr.Add(string.Format("{0}: posts the ante {1}{2:#0.##}", seat.Name, symbol, hand.AnteAmount));
                         }
                     }
@@ -209,9 +193,7 @@ public class PokerStarsExporter : HandHistoryConverter
             bool blindsPosted = false;
             if (hand.PreflopActions != null)
             {
-                int loopTo3 = hand.PreflopActions.Count;
-
-                for (int i = 0; i < loopTo3; i++)
+                for (int i = 0; i < hand.PreflopActions.Count; i++)
                 {
                     var blind = (ActionParserBase)hand.PreflopActions[i];
                     switch (blind.Kind)
@@ -246,67 +228,59 @@ public class PokerStarsExporter : HandHistoryConverter
             // are therefore both reported as big blinds.
             if (blindsPosted == false)
             {
-                object[] objParam;
-                foreach (Seat loopTo10 in hand.Seats)
+                foreach (Seat seat in hand.Seats)
                 {
-                    seat = loopTo10;
                     if (Math.Abs(Math.Round(seat.PostedAmount, 2)) > 0.0099)
                     {
                         if (Math.Abs(Math.Round(bigBlindAmount - (double)seat.PostedAmount, 2)) < 0.009)
                         {
-                            objParam = new object[] { seat.Name, symbol, seat.PostedAmount };
-                            outstr.Add(string.Format("{0}: posts big blind {1}{2:#0.##}", objParam));
+                            outstr.Add(string.Format("{0}: posts big blind {1}{2:#0.##}", seat.Name, symbol, seat.PostedAmount));
                         }
                         else
                         {
-                            objParam = new object[] { seat.Name, symbol, seat.PostedAmount };
-                            outstr.Add(string.Format("{0}: posts small blind {1}{2:#0.##}", objParam));
+                            outstr.Add(string.Format("{0}: posts small blind {1}{2:#0.##}", seat.Name, symbol, seat.PostedAmount));
                         }
                     }
                 }
             }
 
             outstr.Add("*** HOLE CARDS ***");
-            ArrayList loopTo11 = hand.PreflopActions;
-            if (loopTo11 != null)
+            if (hand.PreflopActions != null)
             {
-                foreach (ActionParserBase g in loopTo11)
+                foreach (ActionParserBase action in hand.PreflopActions)
                 {
                     // Actions whose text is null or empty produce no output line.
-                    var line = new ActionItem(g).Describe();
+                    var line = new ActionItem(action).Describe();
                     if (!string.IsNullOrEmpty(line))
                         outstr.Add(line);
                 }
             }
 
-            var loopTo12 = hand.FlopActions;
-            if (loopTo12 != null)
+            if (hand.FlopActions != null)
             {
-                foreach (ActionParserBase g in loopTo12)
+                foreach (ActionParserBase action in hand.FlopActions)
                 {
-                    var line = new ActionItem(g).Describe();
+                    var line = new ActionItem(action).Describe();
                     if (!string.IsNullOrEmpty(line))
                         outstr.Add(line);
                 }
             }
 
-            var loopTo13 = hand.TurnActions;
-            if (loopTo13 != null)
+            if (hand.TurnActions != null)
             {
-                foreach (ActionParserBase g in loopTo13)
+                foreach (ActionParserBase action in hand.TurnActions)
                 {
-                    var line = new ActionItem(g).Describe();
+                    var line = new ActionItem(action).Describe();
                     if (!string.IsNullOrEmpty(line))
                         outstr.Add(line);
                 }
             }
 
-            var loopTo14 = hand.RiverActions;
-            if (loopTo14 != null)
+            if (hand.RiverActions != null)
             {
-                foreach (ActionParserBase g in loopTo14)
+                foreach (ActionParserBase action in hand.RiverActions)
                 {
-                    var line = new ActionItem(g).Describe();
+                    var line = new ActionItem(action).Describe();
                     if (!string.IsNullOrEmpty(line))
                         outstr.Add(line);
                 }
@@ -356,13 +330,11 @@ public class PokerStarsExporter : HandHistoryConverter
                                     if (matches != null)
                                     {
                                         board = "[";
-                                        int loopTo38 = matches.Count - 1;
-                                        for (int i = 0; i <= loopTo38; i++)
+                                        for (int i = 0; i < matches.Count; i++)
                                             board += matches[i].Groups[0].Value + " ";
-                                        // TrimEnd with an empty array strips trailing whitespace,
-                                        // which removes the space after the last card.
-                                        char[] trimChars = new char[0];
-                                        board = board.TrimEnd(trimChars);
+                                        // TrimEnd strips trailing whitespace, which removes the
+                                        // space after the last card.
+                                        board = board.TrimEnd();
                                         board += "]";
                                     }
                                 }
@@ -383,11 +355,9 @@ public class PokerStarsExporter : HandHistoryConverter
                                         if (matches != null)
                                         {
                                             board = "[";
-                                            int loopTo39 = matches.Count - 1;
-                                            for (int i = 0; i <= loopTo39; i++)
+                                            for (int i = 0; i < matches.Count; i++)
                                                 board += matches[i].Groups[0].Value + " ";
-                                            char[] trimChars = new char[0];
-                                            board = board.TrimEnd(trimChars);
+                                            board = board.TrimEnd();
                                             board += "]";
                                         }
                                     }
@@ -405,11 +375,9 @@ public class PokerStarsExporter : HandHistoryConverter
                                         if (matches != null)
                                         {
                                             board = "[";
-                                            int loopTo40 = matches.Count - 1;
-                                            for (int i = 0; i <= loopTo40; i++)
+                                            for (int i = 0; i < matches.Count; i++)
                                                 board += matches[i].Groups[0].Value + " ";
-                                            char[] trimChars = new char[0];
-                                            board = board.TrimEnd(trimChars);
+                                            board = board.TrimEnd();
                                             board += "]";
                                         }
                                     }
