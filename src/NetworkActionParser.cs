@@ -13,25 +13,25 @@ internal class NetworkActionParser : ActionParserBase
     /// <summary>
     /// An empty or null line leaves Kind as None. A line that matches nothing also stays None.
     /// </summary>
-    public NetworkActionParser(string m)
+    public NetworkActionParser(string line)
     {
         this.Kind = ActionKind.None;
         this.Text = "";
-        if (!string.IsNullOrEmpty(m))
+        if (!string.IsNullOrEmpty(line))
         {
             this.IsAllIn = false;
-            int e = 0;
+            int index = 0;
             // Every pattern is tried and a later match overwrites an earlier one, so the last
             // matching index in the table decides the kind.
-            while (e < actionPatterns.Length)
+            while (index < actionPatterns.Length)
             {
                 // Only the first match within the line is used.
-                MatchCollection matchs = actionPatterns[e].Matches(m);
+                MatchCollection matchs = actionPatterns[index].Matches(line);
                 if ((matchs != null) && (matchs.Count > 0))
                 {
                     // Kind is set as soon as a pattern matches. Kinds without a case carry no
                     // other fields.
-                    switch (this.Kind = actionKinds[e])
+                    switch (this.Kind = actionKinds[index])
                     {
                         case ActionKind.DealCards:
                             // Replacing "10" with "T" keeps each card at two characters, e.g. "10s
@@ -91,12 +91,11 @@ internal class NetworkActionParser : ActionParserBase
 
                         case ActionKind.RoundCards:
                         {
-                            char[] chArray = new char[0];
-                            // An empty trim array means trailing whitespace is removed before the
-                            // street name is checked.
-                            string str = matchs[0].Groups[1].Value.TrimEnd(chArray);
-                            this.Text = str;
-                            if (str.Contains("FLOP"))
+                            // Trailing whitespace is trimmed, so the street name is compared without
+                            // padding.
+                            string street = matchs[0].Groups[1].Value.TrimEnd();
+                            this.Text = street;
+                            if (street.Contains("FLOP"))
                             {
                                 // Flop cards become one bracketed group, e.g. "[Ah Kd Th]".
                                 this.Cards = string.Format("[{0}]", matchs[0].Groups[2].Value.Replace("10", "T"));
@@ -148,12 +147,12 @@ internal class NetworkActionParser : ActionParserBase
                             break;
                     }
                 }
-                e++;
+                index++;
             }
         }
     }
 
-    public NetworkActionParser(ActionParserBase m) : base(m)
+    public NetworkActionParser(ActionParserBase other) : base(other)
     {
     }
 
@@ -173,7 +172,7 @@ internal class NetworkActionParser : ActionParserBase
     /// </summary>
     static NetworkActionParser()
     {
-        ActionKind[] kindArray = new ActionKind[0x11];
+        ActionKind[] kindArray = new ActionKind[17];
         kindArray[0] = ActionKind.Call;
         kindArray[1] = ActionKind.Fold;
         kindArray[2] = ActionKind.Check;
@@ -190,9 +189,9 @@ internal class NetworkActionParser : ActionParserBase
         kindArray[13] = ActionKind.SummaryLose;
         kindArray[14] = ActionKind.SummaryMuck;
         kindArray[15] = ActionKind.UncalledBetReturn;
-        kindArray[0x10] = ActionKind.BoardCards;
+        kindArray[16] = ActionKind.BoardCards;
         actionKinds = kindArray;
-        Regex[] regexArray = new Regex[0x11];
+        Regex[] regexArray = new Regex[17];
         regexArray[0] = new Call();
         regexArray[1] = new Fold();
         regexArray[2] = new Check();
@@ -210,7 +209,7 @@ internal class NetworkActionParser : ActionParserBase
         regexArray[13] = new SummaryLose();
         regexArray[14] = new SummaryMuck();
         regexArray[15] = new UncalledBetReturn();
-        regexArray[0x10] = new BoardCards();
+        regexArray[16] = new BoardCards();
         actionPatterns = regexArray;
     }
 }

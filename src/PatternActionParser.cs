@@ -19,27 +19,27 @@ internal class PatternActionParser : ActionParserBase
     /// An empty or null line leaves Kind as None and sets no other field. A line that matches no
     /// pattern also ends with Kind as None.
     /// </summary>
-    public PatternActionParser(string m)
+    public PatternActionParser(string line)
     {
         this.Kind = ActionKind.None;
         this.Text = "";
-        if (!string.IsNullOrEmpty(m))
+        if (!string.IsNullOrEmpty(line))
         {
             this.IsAllIn = false;
-            int e = 0;
+            int index = 0;
             // The loop does not stop at the first match. When several patterns match, each later
             // one overwrites Kind and any fields it sets, so the last matching index in the table
             // wins. Reordering the table can change how a line is classified.
-            while (e < actionPatterns.Length)
+            while (index < actionPatterns.Length)
             {
                 // Only the first match in the line is read. Any further matches in the same line
                 // are ignored.
-                MatchCollection matchs = actionPatterns[e].Matches(m);
+                MatchCollection matchs = actionPatterns[index].Matches(line);
                 if ((matchs != null) && (matchs.Count > 0))
                 {
                     // The assignment inside the switch records the kind before its fields are
                     // read. Kinds without a case keep only the Kind.
-                    switch (this.Kind = actionKinds[e])
+                    switch (this.Kind = actionKinds[index])
                     {
                         case ActionKind.DealCards:
                             // Rewrites the ten rank to a single character so every card is two
@@ -99,12 +99,11 @@ internal class PatternActionParser : ActionParserBase
 
                         case ActionKind.RoundCards:
                         {
-                            char[] chArray = new char[0];
-                            // TrimEnd with an empty array trims trailing whitespace, so the street
-                            // name is compared without padding.
-                            string str = matchs[0].Groups[1].Value.TrimEnd(chArray);
-                            this.Text = str;
-                            if (str.Contains("FLOP"))
+                            // Trailing whitespace is trimmed, so the street name is compared without
+                            // padding.
+                            string street = matchs[0].Groups[1].Value.TrimEnd();
+                            this.Text = street;
+                            if (street.Contains("FLOP"))
                             {
                                 // On the flop only the new board cards exist and are written as
                                 // one bracketed group, e.g. "[Ah Kd Th]".
@@ -159,7 +158,7 @@ internal class PatternActionParser : ActionParserBase
                             break;
                     }
                 }
-                e++;
+                index++;
             }
         }
     }
@@ -167,7 +166,7 @@ internal class PatternActionParser : ActionParserBase
     /// <summary>
     /// Copy constructor used by Clone. The base class copies the state.
     /// </summary>
-    public PatternActionParser(ActionParserBase m) : base(m)
+    public PatternActionParser(ActionParserBase other) : base(other)
     {
     }
 
@@ -188,7 +187,7 @@ internal class PatternActionParser : ActionParserBase
     /// </summary>
     static PatternActionParser()
     {
-        ActionKind[] kindArray = new ActionKind[0x12];
+        ActionKind[] kindArray = new ActionKind[18];
         kindArray[0] = ActionKind.Call;
         kindArray[1] = ActionKind.Fold;
         kindArray[2] = ActionKind.Check;
@@ -205,10 +204,10 @@ internal class PatternActionParser : ActionParserBase
         kindArray[13] = ActionKind.SummaryLose;
         kindArray[14] = ActionKind.SummaryMuck;
         kindArray[15] = ActionKind.SummaryRake;
-        kindArray[0x10] = ActionKind.UncalledBetReturn;
-        kindArray[0x11] = ActionKind.BoardCards;
+        kindArray[16] = ActionKind.UncalledBetReturn;
+        kindArray[17] = ActionKind.BoardCards;
         actionKinds = kindArray;
-        Regex[] regexArray = new Regex[0x12];
+        Regex[] regexArray = new Regex[18];
         regexArray[0] = new Call();
         regexArray[1] = new Fold();
         regexArray[2] = new Check();
@@ -227,8 +226,8 @@ internal class PatternActionParser : ActionParserBase
         regexArray[13] = new SummaryLose();
         regexArray[14] = new SummaryMuck();
         regexArray[15] = new SummaryRake();
-        regexArray[0x10] = new UncalledBetReturn();
-        regexArray[0x11] = new BoardCards();
+        regexArray[16] = new UncalledBetReturn();
+        regexArray[17] = new BoardCards();
         actionPatterns = regexArray;
     }
 }
