@@ -71,9 +71,8 @@ public class TableHelper
 			limitType = "Limit ";
 		}
 		string text = tableName;
-		string empty = string.Empty;
-		text = text.Replace("#", empty).Replace("-", empty).Replace(" Shortstack", empty).Replace(" Middlestack", empty)
-			.Replace(" Deepstack", empty);
+		text = text.Replace("#", "").Replace("-", "").Replace(" Shortstack", "").Replace(" Middlestack", "")
+			.Replace(" Deepstack", "");
 		// A bracketed part like " [ 20/40 BB ] " is removed only when it holds both a BB mark and
 		// a slash; the length of end minus start plus 2 ends the removal just before the closing
 		// bracket.
@@ -135,10 +134,9 @@ public class TableHelper
 		{
 			gameCode = "O8";
 		}
-		string empty = string.Empty;
 		string text = tableName;
-		text = text.Replace("#", empty).Replace("-", empty).Replace(" Shortstack", empty).Replace(" Middlestack", empty)
-			.Replace(" Deepstack", empty);
+		text = text.Replace("#", "").Replace("-", "").Replace(" Shortstack", "").Replace(" Middlestack", "")
+			.Replace(" Deepstack", "");
 		int start = text.IndexOf(" [ ");
 		if (start > -1)
 		{
@@ -197,32 +195,32 @@ public class TableHelper
 	{
 		if (statusHandler != null)
 		{
-			DateTime dateTime = DateTime.Now;
-			bool flag = true;
-			while (flag)
+			DateTime lastReport = DateTime.Now;
+			bool keepRunning = true;
+			while (keepRunning)
 			{
-				if ((DateTime.Now - dateTime).TotalMilliseconds > 600.0)
+				if ((DateTime.Now - lastReport).TotalMilliseconds > 600.0)
 				{
 					try
 					{
 						statusHandler(true);
-						dateTime = DateTime.Now;
+						lastReport = DateTime.Now;
 					}
-					catch (Exception value)
+					catch (Exception ex)
 					{
-						Debug.WriteLine(value);
+						Debug.WriteLine(ex);
 					}
 				}
 				Thread.Sleep(100);
 				try
 				{
 					// A throwing or missing KeepRunning ends the loop rather than spinning.
-					flag = KeepRunning();
+					keepRunning = KeepRunning();
 					continue;
 				}
-				catch (Exception value2)
+				catch (Exception ex)
 				{
-					Debug.WriteLine(value2);
+					Debug.WriteLine(ex);
 				}
 				break;
 			}
