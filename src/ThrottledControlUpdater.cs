@@ -17,15 +17,15 @@ public class ThrottledControlUpdater
     public string StatusText;
     public int ProgressValue;
     public Control TargetControl;
-    public delegate bool CountCallback(int p0);
-    public ThrottledControlUpdater.CountCallback CountHandler;
+    public delegate bool CountCallback(int count);
+    public CountCallback CountHandler;
     public delegate bool StatusCallback();
     public StatusCallback StatusHandler;
-    public delegate void TextCallback(string p0);
+    public delegate void TextCallback(string text);
     public TextCallback TextHandler;
-    public delegate void ValueCallback(int p0);
-    public delegate void RangeCallback(long p0, long p1);
-    public ThrottledControlUpdater.ValueCallback ValueHandler;
+    public delegate void ValueCallback(int value);
+    public delegate void RangeCallback(long start, long end);
+    public ValueCallback ValueHandler;
     public RangeCallback RangeHandler;
 
     public ThrottledControlUpdater()
@@ -48,8 +48,7 @@ public class ThrottledControlUpdater
             // not a running total.
             lastResult = InvokeCountHandler(pendingCount);
             pendingCount = 0;
-            DateTime currentTime = DateTime.Now;
-            lastUpdate = currentTime;
+            lastUpdate = DateTime.Now;
         }
         return lastResult;
     }
@@ -69,7 +68,7 @@ public class ThrottledControlUpdater
            {
                 count
            };
-            result = (bool)TargetControl.Invoke((Delegate)CountHandler, parameters);
+            result = (bool)TargetControl.Invoke(CountHandler, parameters);
         }
         catch (Exception ex)
         {
@@ -83,7 +82,7 @@ public class ThrottledControlUpdater
         bool result = false;
         try
         {
-            result = (bool)TargetControl.Invoke((Delegate)StatusHandler);
+            result = (bool)TargetControl.Invoke(StatusHandler);
         }
         catch (Exception ex)
         {
@@ -104,7 +103,7 @@ public class ThrottledControlUpdater
            {
                 text
            };
-            TargetControl.Invoke((Delegate)TextHandler, parameters);
+            TargetControl.Invoke(TextHandler, parameters);
         }
         catch (Exception ex)
         {
@@ -119,7 +118,7 @@ public class ThrottledControlUpdater
            {
                 value
            };
-            TargetControl.Invoke((Delegate)ValueHandler, parameters);
+            TargetControl.Invoke(ValueHandler, parameters);
         }
         catch (Exception ex)
         {
@@ -135,7 +134,7 @@ public class ThrottledControlUpdater
                 start,
                 end
            };
-            TargetControl.Invoke((Delegate)RangeHandler, parameters);
+            TargetControl.Invoke(RangeHandler, parameters);
         }
         catch (Exception ex)
         {
