@@ -111,20 +111,20 @@ internal class PartyPokerAction : ActionParserBase
     public override string Describe()
     {
         string result = null;
-        // num ends as the last index whose kind equals Kind, or -1 when none does.
-        int num = -1;
-        int n = 0;
+        // kindIndex ends as the last index whose kind equals Kind, or -1 when none does.
+        int kindIndex = -1;
+        int index = 0;
         if (0 < Kinds.Length)
         {
             do
             {
-                if (Kinds[n] == Kind)
+                if (Kinds[index] == Kind)
                 {
-                    num = n;
+                    kindIndex = index;
                 }
-                n++;
-            } while (n < Kinds.Length);
-            if (num < 0)
+                index++;
+            } while (index < Kinds.Length);
+            if (kindIndex < 0)
             {
                 return null;
             }
@@ -133,8 +133,9 @@ internal class PartyPokerAction : ActionParserBase
         {
             return null;
         }
-        // num is a valid index here, because the branches above return whenever num stays -1.
-        string format = Formats[num];
+        // kindIndex is a valid index here, because the branches above return whenever it stays
+        // -1.
+        string format = Formats[kindIndex];
         switch (Kind)
         {
             case ActionKind.DealCards:
