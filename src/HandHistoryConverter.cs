@@ -6,7 +6,7 @@ using System.Globalization;
 using System.Threading;
 
 /// <summary>
-/// Base class for all konverters
+/// Base class for all converters
 /// </summary>
 public abstract class HandHistoryConverter
 {
@@ -321,7 +321,7 @@ public class GenericExporter : HandHistoryConverter
                 {
                     // ConvertHand returns null for tournaments, and AddRange throws on null. The
                     // catch above then skips the hand.
-                    converted.AddRange((ICollection)this.ConvertHand(hands[iHand]));
+                    converted.AddRange(this.ConvertHand(hands[iHand]));
                 }
                 catch (Exception)
                 {
@@ -352,7 +352,7 @@ public class GenericExporter : HandHistoryConverter
 
             try
             {
-                converted.AddRange((ICollection)this.WriteHeader(handCopy));
+                converted.AddRange(this.WriteHeader(handCopy));
             }
             catch (Exception)
             {
@@ -363,48 +363,48 @@ public class GenericExporter : HandHistoryConverter
             ArrayList preflop = handCopy.PreflopActions;
             if (preflop != null && preflop.Count > 0)
             {
-                converted.AddRange((ICollection)this.WriteStreet(handCopy.PreflopActions, Street.Preflop));
+                converted.AddRange(this.WriteStreet(handCopy.PreflopActions, Street.Preflop));
             }
 
             // Write flop, turn and river
             ArrayList flop = handCopy.FlopActions; if (flop != null && flop.Count > 0)
             {
-                converted.AddRange((ICollection)this.WriteStreet(handCopy.FlopActions, Street.Flop));
+                converted.AddRange(this.WriteStreet(handCopy.FlopActions, Street.Flop));
             }
             else
             {
                 ArrayList summary = handCopy.SummaryActions;
                 if (summary != null && summary.Count > 0)
                 {
-                    converted.AddRange((ICollection)this.WriteStreet(handCopy.SummaryActions, Street.Showdown));
+                    converted.AddRange(this.WriteStreet(handCopy.SummaryActions, Street.Showdown));
                     return converted;
                 }
             }
 
             ArrayList turn = handCopy.TurnActions; if (turn != null && turn.Count > 0)
             {
-                converted.AddRange((ICollection)this.WriteStreet(handCopy.TurnActions, Street.Turn));
+                converted.AddRange(this.WriteStreet(handCopy.TurnActions, Street.Turn));
             }
             else
             {
                 ArrayList summary = handCopy.SummaryActions;
                 if (summary != null && summary.Count > 0)
                 {
-                    converted.AddRange((ICollection)this.WriteStreet(handCopy.SummaryActions, Street.Showdown));
+                    converted.AddRange(this.WriteStreet(handCopy.SummaryActions, Street.Showdown));
                     return converted;
                 }
             }
 
             ArrayList river = handCopy.RiverActions; if (river != null && river.Count > 0)
             {
-                converted.AddRange((ICollection)this.WriteStreet(handCopy.RiverActions, Street.River));
+                converted.AddRange(this.WriteStreet(handCopy.RiverActions, Street.River));
             }
             else
             {
                 ArrayList summary = handCopy.SummaryActions;
                 if (summary != null && summary.Count > 0)
                 {
-                    converted.AddRange((ICollection)this.WriteStreet(handCopy.SummaryActions, Street.Showdown));
+                    converted.AddRange(this.WriteStreet(handCopy.SummaryActions, Street.Showdown));
                     return converted;
                 }
             }
@@ -413,7 +413,7 @@ public class GenericExporter : HandHistoryConverter
             ArrayList showdown = handCopy.ShowdownActions;
             if (showdown != null && showdown.Count > 0)
             {
-                converted.AddRange((ICollection)this.WriteStreet(handCopy.ShowdownActions, Street.Showdown));
+                converted.AddRange(this.WriteStreet(handCopy.ShowdownActions, Street.Showdown));
             }
 
             // The summary goes after the showdown and uses the same showdown output format.
@@ -421,7 +421,7 @@ public class GenericExporter : HandHistoryConverter
             if (summaryActions != null && summaryActions.Count > 0)
             {
                 // Write summary stuff
-                converted.AddRange((ICollection)this.WriteStreet(handCopy.SummaryActions, Street.Showdown));
+                converted.AddRange(this.WriteStreet(handCopy.SummaryActions, Street.Showdown));
             }
 
             return converted;
