@@ -934,42 +934,28 @@ internal class HoldemHand : HandRank
         MatchCollection matchCollection = Regex.Matches(holeCardsText, "\\w+");
         if (matchCollection != null)
         {
-            bool hasMatches = matchCollection.Count > 0;
-            if (hasMatches)
+            if (matchCollection.Count > 0)
             {
                 int matchIndex = 0;
                 int lastIndex = matchCollection.Count - 1;
-                int current = matchIndex;
-                while (true)
+                while (matchIndex <= lastIndex)
                 {
-                    bool finished = current > lastIndex;
-                    if (finished)
-                    {
-                        break;
-                    }
                     this.HoleCards2.Add(HoldemHand.ParseCard(matchCollection[matchIndex].Groups[0].Value));
-                    current = ++matchIndex;
+                    ++matchIndex;
                 }
             }
         }
         matchCollection = Regex.Matches(boardCardsText, "\\w+");
         if (matchCollection != null)
         {
-            bool hasBoardMatches = matchCollection.Count > 0;
-            if (hasBoardMatches)
+            if (matchCollection.Count > 0)
             {
                 int boardIndex = 0;
                 int lastBoardIndex = matchCollection.Count - 1;
-                int currentBoard = boardIndex;
-                while (true)
+                while (boardIndex <= lastBoardIndex)
                 {
-                    bool finished = currentBoard > lastBoardIndex;
-                    if (finished)
-                    {
-                        break;
-                    }
                     this.BoardCards.Add(HoldemHand.ParseCard(matchCollection[boardIndex].Groups[0].Value));
-                    currentBoard = ++boardIndex;
+                    ++boardIndex;
                 }
             }
         }
@@ -1234,16 +1220,7 @@ internal class HoldemHand : HandRank
                 bool result;
                 if (obj.GetType() == typeof(HoldemHand.HoleCards))
                 {
-                    int same;
-                    if (((HoldemHand.HoleCards)obj).Suit == Suit && ((HoldemHand.HoleCards)obj).Rank == Rank)
-                    {
-                        same = 1;
-                    }
-                    else
-                    {
-                        same = 0;
-                    }
-                    result = (same != 0);
+                    result = ((HoldemHand.HoleCards)obj).Suit == Suit && ((HoldemHand.HoleCards)obj).Rank == Rank;
                 }
                 else
                 {
