@@ -71,14 +71,10 @@ public abstract class ActionParserBase : ICloneable {
         if (objtype == typeof(string)) {
             return ((string)obj).Equals(this.PlayerName);
         } else if (objtype == typeof(int)) {
-            return ((int)obj == (int)this.Kind) ? true : false;
+            return (int)obj == (int)this.Kind;
         } else if (objtype == typeof(ActionParserBase) || objtype.BaseType == typeof(ActionParserBase)) {
-            bool eq1, eq2, eq3;
-            eq1 = ((ActionParserBase)obj).Kind == this.Kind;
-            eq2 = ((ActionParserBase)obj).PlayerName == this.PlayerName;
-            eq3 = eq1 && eq2;
-            return eq3 ? true : false;
+            return ((ActionParserBase)obj).Kind == this.Kind && ((ActionParserBase)obj).PlayerName == this.PlayerName;
         }
-        return (obj == this) ? true : false;
+        return obj == this;
     }
 }
