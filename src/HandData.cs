@@ -1508,7 +1508,7 @@ public class HandData
 		PrefixPlayerNames(prefix);
 	}
 
-	public void RestorePlayerNames()
+	public void SanitizePlayerNames()
 	{
 		if (Seats != null)
 		{
@@ -1594,7 +1594,7 @@ public class HandData
 		Amounts = other.Amounts != null ? new List<float>(other.Amounts) : null;
 		// Names in the copy are sanitised before any conversion, so the lookups by player name
 		// below all see the same form.
-		RestorePlayerNames();
+		SanitizePlayerNames();
 		// Dead-blind posts get their amount fixed first, because the summary code later sums these
 		// amounts.
 		if (Source == ExporterKind.DeadBlindSite)
