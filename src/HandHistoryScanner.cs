@@ -257,8 +257,8 @@ class HandHistoryScanner
             dataStore = new ScanDataStore();
         }
 
-        // Initialize is declared in the other part of this partial class. A false result stops
-        // construction with an exception.
+        // Initialize is declared in the other part of the ScanDataStore partial class. A false
+        // result stops construction with an exception.
         if (!dataStore.Initialize())
         {
             throw new Exception("Cannot initialize database for scandata");
